@@ -1,0 +1,7 @@
+namespace FastReport.Reporting.UI.BaseControls
+{
+  /// <summary>
+  /// Uses the sender-plus-args event pattern, with CommandEnteredEventArgs as the argument type.
+  /// </summary>
+  public delegate void EventCommandEntered(object sender, CommandEnteredEventArgs e);
+}

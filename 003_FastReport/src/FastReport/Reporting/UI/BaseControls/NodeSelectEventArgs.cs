@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+using FastReport.Utils;
+using FastReport.Design;
+
+namespace FastReport.Reporting.UI.BaseControls
+{
+  /// <summary>
+  /// Has no parameters, so subscribers get neither a sender nor any selection details.
+  /// </summary>
+  public delegate void NodeSelectEventHandler();
+}
