@@ -1,6 +1,4 @@
 using System;
-using FastReport.Forms;
-using FastReport.Export.Html;
 using FastReport.Data;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;

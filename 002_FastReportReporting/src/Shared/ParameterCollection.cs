@@ -14,7 +14,7 @@ namespace FastReport.Reporting.Shared
     /// If an Value of one Parameter are change later Parameters aktualskize the 
     /// possible values
     /// </summary>
-    public class ParameterCollection : BindingList<Parameter>
+    public class ParameterCollection : FastReport.Reporting.Base.Collection.BindingList<Parameter>
     {
         /// <summary>
         /// Suppresses dependent refreshes while the constructor runs, since it already calls

@@ -13,10 +13,10 @@ namespace FastReport.Reporting.Shared.Base
 
         public static int GetDayID(this DateTime dateTime)
         {
-            if (dateTime < _startTimeStamp) throw new ArgumentException("Tag-ID kann nicht ermittelt werden. Datum kleiner 2.1.2005 !");
+            if (dateTime.Date < _startTimeStamp.Date) throw new ArgumentException("Tag-ID kann nicht ermittelt werden. Datum kleiner 2.1.2005 !");
 
             // Whole days since the start date plus one: 3 Jan 2005 gives 2.
-            int id = (int)(new TimeSpan(dateTime.Date.Ticks - _startTimeStamp.Ticks).TotalDays) + 1;
+            int id = (int)(new TimeSpan(dateTime.Date.Ticks - _startTimeStamp.Date.Ticks).TotalDays) + 1;
 
             return id;
         }

@@ -18,7 +18,7 @@ namespace FastReport.Reporting.Shared.ComponentModel
         /// <summary>
         /// Returns <see cref="DescriptionAttribute.Description"/> if exists, otherwhise <pre>ToString()</pre>
         /// </summary>
-        public static string GetEnumDescription(Enum value)
+        public static string GetEnumDescription(this Enum value)
         {
             System.Reflection.FieldInfo fi = value.GetType().GetField(value.ToString());
 
