@@ -7,8 +7,8 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using VelbeNia.OEEBox.Base;
-using VelbeNia.OEEBox.ClassLibrary.Enum;
-using VelbeNia.OEEBox.Base.XML;
+using FastReport.Reporting.Base.XML;
+using OEEBox.Discover.UI;
 using VelbeNia.OEEBox.Service;
 using System.IO;
 

@@ -14,6 +14,14 @@ namespace FastReport.Reporting.Base.XML
             return FromFile(filename, doDecompress, decryptPassword);
         }
 
+        /// <summary>
+        /// Reads the file in the given encoding; null detects it from the byte order mark (UTF-8 by default).
+        /// </summary>
+        static public T FromFile(FileInfo fileInfo, Encoding encoding)
+        {
+            return FromString(encoding == null ? File.ReadAllText(fileInfo.FullName) : File.ReadAllText(fileInfo.FullName, encoding));
+        }
+
         static public T FromFile(string fileName, bool doDecompress = false, string decryptPassword = null)
         {
             // read file 
