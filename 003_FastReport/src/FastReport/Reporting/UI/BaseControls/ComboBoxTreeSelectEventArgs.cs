@@ -1,6 +1,4 @@
 using System.Windows.Forms;
-using FastReport.Utils;
-using FastReport.Design;
 
 namespace FastReport.Reporting.UI.BaseControls
 {
@@ -8,4 +6,17 @@ namespace FastReport.Reporting.UI.BaseControls
   /// Uses the usual sender-plus-args event shape, with ComboBoxTreeSelectEventArgs as the argument.
   /// </summary>
   public delegate void ComboBoxTreeSelectEventHandler(object sender, ComboBoxTreeSelectEventArgs e);
+
+  /// <summary>
+  /// The tree node that was selected.
+  /// </summary>
+  public class ComboBoxTreeSelectEventArgs : System.EventArgs
+  {
+    public ComboBoxTreeSelectEventArgs(TreeNode node)
+    {
+      Node = node;
+    }
+
+    public TreeNode Node { get; private set; }
+  }
 }

@@ -8,6 +8,8 @@ using System.Windows.Forms;
 
 namespace FastReport.Reporting.UI.BaseControls
 {
+    using Control = System.Windows.Forms.Control;
+
     public class DropDownControlEx : DropDownControl, IMessageFilter
     {
 

@@ -4,4 +4,11 @@ namespace FastReport.Reporting.UI.BaseControls
   /// Uses the sender-plus-args event pattern, with CommandEnteredEventArgs as the argument type.
   /// </summary>
   public delegate void EventCommandEntered(object sender, CommandEnteredEventArgs e);
+
+  /// <summary>
+  /// A command was entered.
+  /// </summary>
+  public class CommandEnteredEventArgs : System.EventArgs
+  {
+  }
 }

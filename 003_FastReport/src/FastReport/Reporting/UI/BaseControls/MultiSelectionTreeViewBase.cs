@@ -135,7 +135,7 @@ namespace FastReport.Reporting.UI.BaseControls {
 		/// removes the filter.
 		/// </summary>
 		private void pictureBox1_Click(object sender, EventArgs e) {
-			var closeImage = ImageProvider.GetImage(ImageProviderKey.FilterView);
+			var closeImage = ImageProvider.GetImage(ImageProviderKey.InstantFilter);
 			if (pictureBox1.Image == closeImage) {
 				_filterTimer_Tick(sender, EventArgs.Empty);
 			}
@@ -592,7 +592,7 @@ namespace FastReport.Reporting.UI.BaseControls {
 
 			_filterTimer      = new Timer {Interval = 200};
 			if (!string.IsNullOrEmpty(textBoxInstantFilter.Text)) {
-				pictureBox1.Image = ImageProvider.GetImage(ImageProviderKey.Filter);
+				pictureBox1.Image = ImageProvider.GetImage(ImageProviderKey.RemoveInstantFilter);
 			}
 			_filterTimer.Tick += _filterTimer_Tick;
 			_filterTimer.Start();
@@ -641,7 +641,7 @@ namespace FastReport.Reporting.UI.BaseControls {
 		}
 
 		private void resetInstantSearchImage() {
-			var image = ImageProvider.GetImage(ImageProviderKey.FilterView);
+			var image = ImageProvider.GetImage(ImageProviderKey.InstantFilter);
 			pictureBox1.Image = image;
 
 		}

@@ -1,6 +1,4 @@
 using System.Windows.Forms;
-using FastReport.Utils;
-using FastReport.Design;
 
 namespace FastReport.Reporting.UI.BaseControls
 {

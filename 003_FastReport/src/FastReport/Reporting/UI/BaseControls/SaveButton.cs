@@ -1,6 +1,6 @@
 namespace FastReport.Reporting.UI.BaseControls
 {
-    using global::FastReport.Reporting.UI.BaseControls.Properties;
+    using global::FastReport.Reporting.Shared.Base;
     using System;
     using System.ComponentModel;
     using System.Drawing;
@@ -37,7 +37,7 @@ namespace FastReport.Reporting.UI.BaseControls
             {
                 // Only when both flags are set: the star icon when enabled, the plain save icon
                 // when disabled.
-                Image = (System.Drawing.Image)(Enabled ? Resources.ImageFileSaveStar : Resources.ImageFileSave);
+                Image = (System.Drawing.Image)(Enabled ? ImageProvider.GetImage(ImageProviderKey.imagefilesaveStar) : ImageProvider.GetImage(ImageProviderKey.imagefilesave));
             }            
             Invalidate();
         }
@@ -48,7 +48,7 @@ namespace FastReport.Reporting.UI.BaseControls
             // only once the button is shown or hidden.
             if (this.ShowDefaultSaveIcon)
             {
-                Image = (System.Drawing.Image)(Resources.ImageFileSave);
+                Image = (System.Drawing.Image)(ImageProvider.GetImage(ImageProviderKey.imagefilesave));
                 ImageAlign = ContentAlignment.TopLeft;
                 TextImageRelation = TextImageRelation.ImageBeforeText;
             }

@@ -9,6 +9,8 @@ using System.Xml;
 
 namespace FastReport.Reporting.UI.BaseControls
 {
+    using Control = System.Windows.Forms.Control;
+
     public partial class SingleRecordView : UserControl
     {
         #region "Fields"

@@ -8,6 +8,8 @@ using BindingSource = System.Windows.Forms.BindingSource;
 #pragma warning disable CS1591
 namespace FastReport.Reporting.UI.BaseControls
 {
+  using Control = System.Windows.Forms.Control;
+
   /// <summary>
   /// Base for settings panels: binds controls to object properties, shows property help as
   /// tooltips, flags binding errors, and can cover itself with a screen snapshot during updates.

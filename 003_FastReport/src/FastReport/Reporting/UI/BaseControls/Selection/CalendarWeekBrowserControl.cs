@@ -15,6 +15,8 @@ using FastReport.Reporting.Shared.Base;
 
 namespace FastReport.Reporting.UI.BaseControls.Selection
 {
+    using Control = System.Windows.Forms.Control;
+
     public partial class CalendarWeekBrowserControl : UserControl, INotifyPropertyChanged, ISupportSelectionPanel
     {
         #region Private Fields

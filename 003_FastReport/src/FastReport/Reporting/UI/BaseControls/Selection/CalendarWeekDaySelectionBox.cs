@@ -204,7 +204,7 @@ namespace FastReport.Reporting.UI.BaseControls.Selection
         {
             this.dayComboBox = new System.Windows.Forms.ComboBox();
             this.dateLabel = new System.Windows.Forms.Label();
-            this.calendarWocheSelectionBox = new FastReport.Reporting.UI.BaseControls.Selection.KalenderWocheSelectionBox();
+            this.calendarWocheSelectionBox = new FastReport.Reporting.UI.BaseControls.KalenderWocheSelectionBox();
             this.SuspendLayout();
             // 
             // dayComboBox

@@ -4,6 +4,8 @@ using FastReport.Reporting.Shared.Base;
 
 namespace FastReport.Reporting.UI.BaseControls.Selection
 {
+  using Control = System.Windows.Forms.Control;
+
   /// <summary>
   /// a dropdown using a TreeMultiSelector
   /// </summary>

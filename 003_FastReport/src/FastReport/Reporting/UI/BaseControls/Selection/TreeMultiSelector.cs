@@ -1,11 +1,12 @@
 using FastReport.Reporting.Shared.Collections;
-using FastReport.Reporting.Shared.Components.GroupBox;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
 
 namespace FastReport.Reporting.UI.BaseControls.Selection
 {
+    using Control = System.Windows.Forms.Control;
+
     public class TreeMultiSelector : MultiSelectionTreeViewBase
     {
         private ToolTip _toolTip1;
