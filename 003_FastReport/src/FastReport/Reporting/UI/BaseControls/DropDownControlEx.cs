@@ -32,8 +32,8 @@ namespace FastReport.Reporting.UI.BaseControls
         public DropDownControlEx()
             : base()
         {
-            // Each instance hooks the application-wide message loop; Dispose and CloseDropDown
-            // remove the hook.
+            // Each instance hooks the application-wide message loop; Dispose removes the hook, and
+            // CloseDropDown removes it until the drop-down has closed.
             Application.AddMessageFilter(this);
         }
 
@@ -222,6 +222,9 @@ namespace FastReport.Reporting.UI.BaseControls
         protected override void OnDropContainerClosed()
         {
             base.OnDropContainerClosed();
+            // Hooked again (once), so that the next press on the control opens the drop-down.
+            Application.RemoveMessageFilter(this);
+            Application.AddMessageFilter(this);
         }
         
         /// <summary>

@@ -137,9 +137,9 @@ namespace FastReport.Reporting.UI.BaseControls
 
 		public KalenderWocheSelectionBox():base()
 		{
-			// Jahre von 2005 bis 2024
+			// Jahre von 2005 bis zum Jahr der letzten Woche (KalenderWoche.MaxValue)
 			List<int> years = new List<int>();
-			for (int t = 2005; t < 2025; t++) years.Add(t);
+			for (int t = 2005; t <= KalenderWoche.MaxValue.Year; t++) years.Add(t);
 
 			InitializeComponent();
 
@@ -180,6 +180,7 @@ namespace FastReport.Reporting.UI.BaseControls
 
 		protected override void OnLoad(EventArgs e)
 		{
+			base.OnLoad(e);
 			JahrBox.DropDownStyle = ComboBoxStyle.DropDownList;
 			JahrBox.DrawMode = DrawMode.OwnerDrawFixed;
 			JahrBox.DrawItem += new DrawItemEventHandler(OnComboBoxDrawItem);

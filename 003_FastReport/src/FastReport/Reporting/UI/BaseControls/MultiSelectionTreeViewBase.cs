@@ -352,6 +352,7 @@ namespace FastReport.Reporting.UI.BaseControls {
 			
 			var form = this.FindForm();
 			if (form != null) {
+				form.FormClosed -= MultiSelectionTreeViewBase_FormClosed;
 				form.FormClosed += MultiSelectionTreeViewBase_FormClosed;
 			}
 			_browserModel.UpdateCheckedState(SelectedValues);

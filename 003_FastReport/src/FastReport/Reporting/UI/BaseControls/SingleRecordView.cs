@@ -418,10 +418,9 @@ namespace FastReport.Reporting.UI.BaseControls
                     string itemProperty = GetItemField(tag);
                     string itemLabel = GetItemLabel(tag);
                     
-                    // Every item that has an ID is kept. An item with neither an ID nor a label
-                    // text is also kept, with an empty property name. Index counts only the kept
-                    // items and sets the table row of each one.
-                    if (!string.IsNullOrEmpty(itemProperty) || string.IsNullOrEmpty(itemLabel))
+                    // Every item that has an ID is kept; one without has no property to show. Index
+                    // counts only the kept items and sets the table row of each one.
+                    if (!string.IsNullOrEmpty(itemProperty))
                     {
                         ConfigurationDataCollection.Add(
                             new SingleRecordFieldItem {

@@ -110,49 +110,49 @@ namespace FastReport.Reporting.UI.BaseControls.Selection
             //
             this.toolStripMenuItem1.Name = "toolStripMenuItem1";
             this.toolStripMenuItem1.Size = new System.Drawing.Size(110, 22);
-            this.toolStripMenuItem1.Tag = "0";
+            this.toolStripMenuItem1.Tag = "1";
             this.toolStripMenuItem1.Text = "Montag";
             //
             // toolStripMenuItem2
             //
             this.toolStripMenuItem2.Name = "toolStripMenuItem2";
             this.toolStripMenuItem2.Size = new System.Drawing.Size(110, 22);
-            this.toolStripMenuItem2.Tag = "1";
+            this.toolStripMenuItem2.Tag = "2";
             this.toolStripMenuItem2.Text = "Dienstag";
             //
             // toolStripMenuItem3
             //
             this.toolStripMenuItem3.Name = "toolStripMenuItem3";
             this.toolStripMenuItem3.Size = new System.Drawing.Size(110, 22);
-            this.toolStripMenuItem3.Tag = "2";
+            this.toolStripMenuItem3.Tag = "3";
             this.toolStripMenuItem3.Text = "Mittwoch";
             //
             // toolStripMenuItem4
             //
             this.toolStripMenuItem4.Name = "toolStripMenuItem4";
             this.toolStripMenuItem4.Size = new System.Drawing.Size(110, 22);
-            this.toolStripMenuItem4.Tag = "3";
+            this.toolStripMenuItem4.Tag = "4";
             this.toolStripMenuItem4.Text = "Donnerstag";
             //
             // toolStripMenuItem5
             //
             this.toolStripMenuItem5.Name = "toolStripMenuItem5";
             this.toolStripMenuItem5.Size = new System.Drawing.Size(110, 22);
-            this.toolStripMenuItem5.Tag = "4";
+            this.toolStripMenuItem5.Tag = "5";
             this.toolStripMenuItem5.Text = "Freitag";
             //
             // toolStripMenuItem6
             //
             this.toolStripMenuItem6.Name = "toolStripMenuItem6";
             this.toolStripMenuItem6.Size = new System.Drawing.Size(110, 22);
-            this.toolStripMenuItem6.Tag = "5";
+            this.toolStripMenuItem6.Tag = "6";
             this.toolStripMenuItem6.Text = "Samstag";
             //
             // toolStripMenuItem7
             //
             this.toolStripMenuItem7.Name = "toolStripMenuItem7";
             this.toolStripMenuItem7.Size = new System.Drawing.Size(110, 22);
-            this.toolStripMenuItem7.Tag = "6";
+            this.toolStripMenuItem7.Tag = "7";
             this.toolStripMenuItem7.Text = "Sonntag";
             //
             // CalendarWeekBrowserControl

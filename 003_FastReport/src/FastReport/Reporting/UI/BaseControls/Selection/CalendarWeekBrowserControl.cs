@@ -401,11 +401,11 @@ namespace FastReport.Reporting.UI.BaseControls.Selection
             {
                 if (row != this.tableLayoutPanelMaster.RowCount - 1)
                 {
-                    this.tableLayoutPanelMaster.RowStyles.Add(new ColumnStyle(SizeType.Absolute, 36f));
+                    this.tableLayoutPanelMaster.RowStyles.Add(new RowStyle(SizeType.Absolute, 36f));
                 }
                 else
                 {
-                    this.tableLayoutPanelMaster.RowStyles.Add(new ColumnStyle(SizeType.Absolute, 0f));
+                    this.tableLayoutPanelMaster.RowStyles.Add(new RowStyle(SizeType.Absolute, 0f));
                 }
             }
 
@@ -531,11 +531,11 @@ namespace FastReport.Reporting.UI.BaseControls.Selection
             {
                 if (row != this.tableLayoutPanelDetails.RowCount - 1)
                 {
-                    this.tableLayoutPanelDetails.RowStyles.Add(new ColumnStyle(SizeType.Absolute, 40f));
+                    this.tableLayoutPanelDetails.RowStyles.Add(new RowStyle(SizeType.Absolute, 40f));
                 }
                 else
                 {
-                    this.tableLayoutPanelDetails.RowStyles.Add(new ColumnStyle(SizeType.Absolute, 0f));
+                    this.tableLayoutPanelDetails.RowStyles.Add(new RowStyle(SizeType.Absolute, 0f));
                 }
             }
 

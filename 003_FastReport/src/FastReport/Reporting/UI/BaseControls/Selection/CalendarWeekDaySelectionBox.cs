@@ -35,7 +35,7 @@ namespace FastReport.Reporting.UI.BaseControls.Selection
                         // Switching the appointment off clears the week and resets the day to
                         // "whole week".
                         calendarWocheSelectionBox.KalenderwocheID = 0;
-                        dayComboBox.SelectedIndex = 0;
+                        dayComboBox.SelectedValue = 0M;
                     }
                 }
 
@@ -140,9 +140,9 @@ namespace FastReport.Reporting.UI.BaseControls.Selection
                 return;
 
             _suppressEvents = true;
-            // This assumes combo item index equals the day number, with index 0 standing for
-            // "whole week" (value 0).
-            dayComboBox.SelectedIndex = (int)DayOfWeek;
+            // The items are selected by their day number (value 0 stands for "whole week"); their
+            // order differs, Sunday comes first.
+            dayComboBox.SelectedValue = DayOfWeek;
             _suppressEvents = false;
         }
 

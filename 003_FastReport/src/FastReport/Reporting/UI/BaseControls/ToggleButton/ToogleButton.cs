@@ -59,14 +59,14 @@ namespace FastReport.Reporting.UI.BaseControls.ToggleButton
             if (Checked)
             {
                 Text = _checkedText;
-                BackColor = _normalBackgroundColor;
-                toolTip1.SetToolTip(this, _normalTooltip );
+                BackColor = _checkedBackgroundColor;
+                toolTip1.SetToolTip(this, _checkedTooltip);
             }
             else
             {
                 Text = _normalText;
-                BackColor = _checkedBackgroundColor;
-                toolTip1.SetToolTip(this, _checkedTooltip);
+                BackColor = _normalBackgroundColor;
+                toolTip1.SetToolTip(this, _normalTooltip);
             }
         }
 
