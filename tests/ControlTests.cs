@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Aga.Controls.Tree;
+using ControlsExample;
 using FastReport.Reporting.Shared;
 using FastReport.Reporting.Shared.Collections;
 using FastReport.Reporting.UI.BaseControls;
@@ -13,18 +14,6 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>A caller's item that knows its parent, as the trees nest them.</summary>
-    public class Item : IKeyValue, IKeyValueParent
-    {
-        public Item(object key, string value, IKeyValue parent = null) { Key = key; Value = value; Parent = parent; }
-        public object Key { get; private set; }
-        public string Value { get; private set; }
-        public Image Image { get { return null; } }
-        public IKeyValue Parent { get; private set; }
-        public override bool Equals(object obj) { return obj is Item && Equals(((Item)obj).Key, Key); }
-        public override int GetHashCode() { return Key.GetHashCode(); }
-    }
-
     public class ControlTests
     {
         public static KeyValueCollection Plant()

@@ -52,7 +52,7 @@ namespace FastReport.Reporting.UI.BaseControls
         public Control DropDownContent { get; private set; }
 
         /// <summary>
-        /// The pop-up while it is open (the last one after it closed).
+        /// The pop-up (hidden while closed).
         /// </summary>
         [Browsable(false)]
         public Form DropContainer { get; private set; }
@@ -115,26 +115,33 @@ namespace FastReport.Reporting.UI.BaseControls
 
         /// <summary>
         /// Opens the pop-up below the control (over it with UseOverlay); a second call while it is
-        /// open does nothing.
+        /// open does nothing. The pop-up is made once and keeps the content; closing hides it.
         /// </summary>
         protected virtual void OnOpenDropDown(Point mousePosition, bool openAsToolTip = false)
         {
             if (DropDownContent == null || IsDroppedDown)
                 return;
-            DropContainer = new Form
+            if (DropContainer == null || DropContainer.IsDisposed)
             {
-                FormBorderStyle = AllowResize ? FormBorderStyle.SizableToolWindow : FormBorderStyle.None,
-                ControlBox = false,
-                ShowInTaskbar = false,
-                StartPosition = FormStartPosition.Manual,
-                Location = PointToScreen(new Point(0, UseOverlay ? 0 : Height)),
-                Size = DropDownContentSize,
-                KeyPreview = true,
-            };
-            DropDownContent.Dock = DockStyle.Fill;
-            DropContainer.Controls.Add(DropDownContent);
-            DropContainer.Deactivate += (s, e) => CloseDropDown();
-            DropContainer.FormClosed += (s, e) => OnDropContainerClosed();
+                DropContainer = new Form
+                {
+                    FormBorderStyle = AllowResize ? FormBorderStyle.SizableToolWindow : FormBorderStyle.None,
+                    ControlBox = false,
+                    ShowInTaskbar = false,
+                    StartPosition = FormStartPosition.Manual,
+                    KeyPreview = true,
+                };
+                DropContainer.Deactivate += (s, e) => CloseDropDown();
+                DropContainer.VisibleChanged += (s, e) => { if (!((Form)s).Visible) OnDropContainerClosed(); };
+                DropContainer.FormClosing += (s, e) => { e.Cancel = e.CloseReason == CloseReason.UserClosing; CloseDropDown(); };
+            }
+            if (DropDownContent.Parent != DropContainer)
+            {
+                DropDownContent.Dock = DockStyle.Fill;
+                DropContainer.Controls.Add(DropDownContent);
+            }
+            DropContainer.Location = PointToScreen(new Point(0, UseOverlay ? 0 : Height));
+            DropContainer.Size = DropDownContentSize;
             DropContainer.Show(FindForm());
             DropDownContent.Focus();
         }
@@ -142,16 +149,22 @@ namespace FastReport.Reporting.UI.BaseControls
         protected virtual void CloseDropDown()
         {
             if (IsDroppedDown)
-                DropContainer.Close();
+                DropContainer.Hide();
         }
 
         /// <summary>
-        /// The pop-up has closed: the content is taken out of it, so that it lives on.
+        /// The pop-up has closed.
         /// </summary>
         protected virtual void OnDropContainerClosed()
         {
-            DropContainer.Controls.Remove(DropDownContent);
             Invalidate();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && DropContainer != null)
+                DropContainer.Dispose();
+            base.Dispose(disposing);
         }
 
         /// <summary>
