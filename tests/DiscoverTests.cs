@@ -11,6 +11,7 @@ using OEEBox.Discover.Business;
 using VelbeNia.OEEBox.Base;
 using VelbeNia.OEEBox.Service;
 using Xunit;
+using static Tests.ControlTests;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -43,11 +44,6 @@ namespace Tests
                 dialog.DialogResult = DialogResult.OK;
             };
             timer.Start();
-        }
-
-        static T Field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
         }
 
         static void Click(MainForm form, string item)
@@ -132,8 +128,7 @@ namespace Tests
 
                 // a box not seen for 30 s turns inactive when the next discovery arrives
                 box42.LastSeen = DateTime.Now.AddSeconds(-31);
-                form.GetType().GetMethod("OnDiscover", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(string), typeof(string), typeof(string), typeof(string), typeof(string), typeof(bool) }, null)
-                    .Invoke(form, new object[] { "other", "", "", "", "other", false });
+                Call(form, "OnDiscover", "other", "", "", "", "other", false);
                 Assert.False(box42.IsAlive);
                 form.Close();
                 Application.DoEvents();
