@@ -105,6 +105,13 @@ namespace Tests
         }
 
         [Fact]
+        public void SplitIntoChunksEndsAChunkAfterItsLastSeparator()
+        {
+            Assert.Equal(new[] { "abcd", "efgh", "ij" }, StringExtension.SplitIntoChunks("abcdefghij", 4, ","));
+            Assert.Equal(new[] { "alpha, beta", "gamma", "delta" }, StringExtension.SplitIntoChunks("alpha, beta, gamma, delta", 12, ","));
+        }
+
+        [Fact]
         public void CalendarWeeksFollowIso()
         {
             var week = new KalenderWoche(new DateTime(2021, 1, 3));

@@ -154,9 +154,9 @@ namespace FastReport.Reporting.Base
             {
                 int size = Math.Min(chunkSize, text.Length - offset);
                 int lastseparator = text.Substring(offset, size).LastIndexOf(separator);
-                if(lastseparator != 0 && (offset + size < text.Length))
+                if(lastseparator > 0 && (offset + size < text.Length))
                 {
-                    size = lastseparator;
+                    size = lastseparator + separator.Length;
                 }
 
                 string result = text.Substring(offset, size).Trim();
