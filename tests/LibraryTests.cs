@@ -23,7 +23,7 @@ namespace Tests
             Report report = reports.GetByID("output");
 
             Assert.Equal("Output per machine", report.Name);
-            Assert.Equal(new[] { "machine", "line" }, report.Parameters.Select(p => p.Key));
+            Assert.Equal(new[] { "machine", "line", "batch" }, report.Parameters.Select(p => p.Key));
             Assert.Equal("Output", report.DataSources.Single().Name);
             Assert.Equal(new Uri(Path.Combine(Path.GetDirectoryName(Index), "output.frx")), reports.GetReportURI(report.Template));
             Assert.Equal("Report not found. ID=none", Assert.Throws<Exception>(() => reports.GetByID("none")).Message);

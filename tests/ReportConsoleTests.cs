@@ -90,9 +90,21 @@ namespace Tests
             RunConsole("-r", IndexUrl, "-i", "output", "-o", pdf, "-line", "1", "-machine", "12");
 
             string text = PdfText(pdf);
-            Assert.Contains("1 | 12 | early | 120", text);
+            Assert.Contains("1 | 12 | early | 120 | 7", text);
             Assert.DoesNotContain("410", text);
             Assert.Contains("/Title <FEFF004F", File.ReadAllText(pdf));
+            File.Delete(pdf);
+        }
+
+        [Fact]
+        public void HiddenParameterTakesItsSwitchValue()
+        {
+            string pdf = "hidden-" + Guid.NewGuid() + ".pdf";
+            RunConsole("-r", IndexUrl, "-i", "output", "-o", pdf, "-line", "1", "-machine", "11", "-batch", "7");
+
+            string text = PdfText(pdf);
+            Assert.Contains("1 | 11 | early | 410 | 7", text);
+            Assert.DoesNotContain("395", text);
             File.Delete(pdf);
         }
 
@@ -117,7 +129,7 @@ namespace Tests
             Report report = Reports.Load(new Uri(IndexUrl)).GetByID("output");
             ParameterCollection parameters = report.ParameterCollection;
 
-            Assert.Equal(new[] { "line", "machine" }, parameters.Select(p => p.Key));
+            Assert.Equal(new[] { "line", "machine", "batch" }, parameters.Select(p => p.Key));
             Assert.Equal("1,2", parameters.GetByKey("LINE").AvailableValues.GetKeyString());
             Assert.Equal("1", parameters.GetByKey("line").CurrentValues);
             Assert.Equal("Press 11,Lathe 12", parameters.GetByKey("machine").AvailableValues.GetValueString());
@@ -129,8 +141,8 @@ namespace Tests
             Assert.Equal($"http://{box.Address}/fsm/output.dal?line=2&machine=21&format=xml", report.Root.GetQueryURI("output.dal", parameters).ToString());
 
             parameters.GetByKey("machine").CurrentValues = "99";
-            Assert.Equal(string.Empty, parameters.GetByKey("machine").CurrentValues);
-            Assert.Equal($"http://{box.Address}/fsm/?line=2&filename=output.dal&format=xml", UriHelper.Build($"http://{box.Address}/fsm/", "output.dal", "xml", parameters).ToString());
+            Assert.Equal("21", parameters.GetByKey("machine").CurrentValues);
+            Assert.Equal($"http://{box.Address}/fsm/?line=2&machine=21&filename=output.dal&format=xml", UriHelper.Build($"http://{box.Address}/fsm/", "output.dal", "xml", parameters).ToString());
             Assert.False(parameters.ContainsKey("shift"));
             Assert.Throws<System.Collections.Generic.KeyNotFoundException>(() => parameters.GetByKey("shift"));
         }

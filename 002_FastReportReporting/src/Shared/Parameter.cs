@@ -52,7 +52,7 @@ namespace FastReport.Reporting.Shared
                 if (CurrentValues.Equals(value))
                     return;
                 var found = AvailableValues.Select(value);
-                if (found != null)
+                if (found.Any())
                 {
                     CurrentKeyValues = found;
                 }
