@@ -86,14 +86,13 @@ namespace Tests
         {
             var box = Show(new CalendarWeekDaySelectionBox());
             box.KalenderWocheID = Week7.ID;
-            box.MitTermin = true;
             ComboBox days = Field<ComboBox>(box, "dayComboBox");
             Assert.Equal("--", days.Text);
             Assert.Equal(new DateTime(2021, 2, 15), box.SelectedDate);
 
-            box.DayOfWeek = 2;
-            Assert.Equal(CultureInfo.CurrentUICulture.DateTimeFormat.GetDayName(DayOfWeek.Tuesday), days.Text);
-            Assert.Equal(new DateTime(2021, 2, 16), box.SelectedDate);
+            box.DayOfWeek = 3;
+            Assert.Equal(CultureInfo.CurrentUICulture.DateTimeFormat.GetDayName(DayOfWeek.Wednesday), days.Text);
+            Assert.Equal(new DateTime(2021, 2, 17), box.SelectedDate);
 
             days.SelectedValue = 7m;
             Assert.Equal(7m, box.DayOfWeek);

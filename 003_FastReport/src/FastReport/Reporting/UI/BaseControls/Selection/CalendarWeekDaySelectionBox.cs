@@ -15,7 +15,7 @@ namespace FastReport.Reporting.UI.BaseControls.Selection
         private Label dateLabel;
         private int _typ = 1000;
         private bool _suppressEvents = false;
-        private bool _mitTermin = false;
+        private bool _mitTermin = true;
         private IContainer components = null;
 
         public CalendarWeekDaySelectionBox()
