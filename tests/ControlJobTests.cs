@@ -129,6 +129,20 @@ namespace Tests
         }
 
         [Fact]
+        public void CalendarWeekBrowserSelectsAYearWhenFocusWasElsewhere()
+        {
+            var other = Show(new TextBox());
+            var browser = Show(new CalendarWeekBrowserControl { Size = new Size(585, 265), Location = new Point(0, 30) });
+            browser.KalenderwocheID = KalenderWoche.Now.ID;
+            other.Focus();
+            Control year = Field<Dictionary<int, Control>>(browser, "_year2Control")[DateTime.Today.Year + 1];
+            year.Focus();
+            Call(browser, "button_MouseClick", year, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0));
+            Assert.Same(year, Field<Control>(browser, "_selectedYearNumberControl"));
+            Assert.True(Field<TableLayoutPanel>(browser, "tableLayoutPanelDetails").Visible);
+        }
+
+        [Fact]
         public void DropDownCalendarWeekBrowserOpensAndTakesTheClickedWeek()
         {
             var dropDown = Show(new DropDownCalendarWeekBrowserControl());

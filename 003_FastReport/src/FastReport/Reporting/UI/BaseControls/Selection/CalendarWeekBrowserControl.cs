@@ -277,11 +277,13 @@ namespace FastReport.Reporting.UI.BaseControls.Selection
 
         /// <summary>
         /// Entering the control moves focus back to the selected year button without rebuilding
-        /// anything.
+        /// anything. The handler is off meanwhile, since that Select can raise Enter again.
         /// </summary>
         private void splitContainer1_Enter(object sender, EventArgs e)
         {
+            splitContainer1.Enter -= this.splitContainer1_Enter;
             selectYearNumberButtonControl(_selectedYearNumberControl, false);
+            splitContainer1.Enter += this.splitContainer1_Enter;
         }
 
         protected override void OnKeyDown(KeyEventArgs e)
