@@ -143,6 +143,18 @@ namespace Tests
         }
 
         [Fact]
+        public void DropDownControlExOpensAndClosesByItsArrow()
+        {
+            var dropDown = Show(new DropDownCalendarWeekBrowserControl());
+            Cursor.Position = dropDown.PointToScreen(new Point(dropDown.Width - 5, 5));
+            Func<bool> press = () => { var m = Message.Create(dropDown.Handle, 0x201, IntPtr.Zero, IntPtr.Zero); return Application.FilterMessage(ref m); };
+            Assert.True(press());
+            Assert.True(dropDown.IsDroppedDown);
+            Assert.True(press());
+            Assert.False(dropDown.IsDroppedDown);
+        }
+
+        [Fact]
         public void DropDownCalendarWeekBrowserOpensAndTakesTheClickedWeek()
         {
             var dropDown = Show(new DropDownCalendarWeekBrowserControl());

@@ -168,17 +168,18 @@ namespace FastReport.Reporting.UI.BaseControls
         }
 
         /// <summary>
-        /// A press on the arrow opens the pop-up, or closes it while it is open.
+        /// A press on the arrow opens the pop-up, or closes it while it is open. The arrow is
+        /// tested at the cursor, since DropDownControlEx hands on the press in screen coordinates.
         /// </summary>
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);
-            if (e.Button != MouseButtons.Left || !arrowBounds.Contains(e.Location))
+            if (e.Button != MouseButtons.Left || !arrowBounds.Contains(PointToClient(Cursor.Position)))
                 return;
             if (IsDroppedDown)
                 CloseDropDown();
             else
-                OnOpenDropDown(PointToScreen(e.Location));
+                OnOpenDropDown(Cursor.Position);
         }
 
         private Rectangle arrowBounds
