@@ -2,6 +2,8 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
+using System.Text;
 using FastReport.Reporting.Base;
 using FastReport.Reporting.Base.XML;
 using FastReport.Reporting.Shared;
@@ -39,7 +41,7 @@ namespace Tests
         [Fact]
         public void ArgumentsTakeEveryForm()
         {
-            var a = new Arguments(new[] { "-10", "-Name", "Beispiel", "--file", @"c:\x\y\z.dat", "/E=\"Ein Test\"", "-flag", "-n", "7", "-last" });
+            var a = new Arguments(new[] { "-10", "-Name", "Beispiel", "--file", @"c:\x\y\z.dat", "/E=\"Ein Test\"", "-flag", "-n", "7", "-tag", "-1", "-title", "Ein Wert=1", "-last" });
 
             Assert.True(a.Contains("10"));
             Assert.Equal("true", a["10"]);
@@ -48,11 +50,13 @@ namespace Tests
             Assert.Equal("Ein Test", a["e"]);
             Assert.True(a.Get("flag", false));
             Assert.Equal(7, a.Get("n", 0));
+            Assert.Equal(-1, a.Get("tag", 0));
+            Assert.Equal("Ein Wert=1", a["title"]);
             Assert.Equal("true", a["last"]);
             Assert.Null(a["missing"]);
             Assert.Equal("x", a.Get("missing", "x"));
             Assert.Throws<ArgumentException>(() => a.Get("name", 0));
-            Assert.Throws<ArgumentException>(() => new Arguments(new[] { "-a", "1", "-A", "2" }));
+            Assert.Equal("2", new Arguments(new[] { "-a", "1", "-A", "2" })["a"]);
         }
 
         [Fact]
@@ -84,6 +88,11 @@ namespace Tests
             Assert.Equal("no such query", back.Message);
             Assert.Equal(soap, StringSerializer.SerializeToSoap(StringSerializer.DeserializeFromSoap(soap)));
             Assert.Throws<ArgumentException>(() => StringSerializer.SOAPToObject<Exception>(string.Empty));
+
+            string list = StringSerializer.SerializeToSoap(new System.Collections.ArrayList { 1 });
+            Assert.Throws<SerializationException>(() => ExceptionExtension.FromXmlString(list));
+            Assert.Throws<SerializationException>(() => StringSerializer.DeserializeFromSoap(list));
+            Assert.Throws<SerializationException>(() => StringSerializer.SOAPToObject<Exception>(list));
         }
 
         [Fact]
@@ -102,6 +111,14 @@ namespace Tests
             Assert.Equal(new[] { 1m, 2.5m }, "1;2.5".SplitToDecimal(';'));
             Assert.Equal("Aeoeuess", "Äöüß".RemoveGermanUmlaute());
             Assert.Equal(3, "a\nb\nc".LineCount());
+            Assert.Equal("$Revision: 12$", "$Revision: abc $".KeywordExpansion("Revision", "12"));
+
+            string file = Path.GetTempFileName();
+            File.WriteAllBytes(file, CryptoEngine.Encrypt(Encoding.UTF8.GetBytes("klartext"), "old", false));
+            CryptoEngine.ReencryptFile(file, "old", "new", false);
+            CryptoEngine.CheckFile(file, "new", false);
+            Assert.Equal("klartext", Encoding.UTF8.GetString(CryptoEngine.Decrypt(File.ReadAllBytes(file), "new", false)));
+            File.Delete(file);
         }
 
         [Fact]
@@ -137,6 +154,8 @@ namespace Tests
             Assert.True(new StringSearch("hallo welt").Search("Welt, hallo!"));
             Assert.False(new StringSearch("hallo welt").Search("hallo"));
             Assert.True(new StringSearch("a*b").Search("b then a*b"));
+            Assert.True(new StringSearch("hallo*welt").Search("welt und hallo"));
+            Assert.True(new StringSearch("hallo welt").Search("hallo\nwelt"));
             Assert.True(new SimpleStringSearch("WELT").Search("hallo welt"));
             Assert.False(new SimpleStringSearch("WELT", true).Search("hallo welt"));
             Assert.Equal("hallo Erde", new SimpleStringSearch("WELT").Replace("hallo welt", "Erde"));
@@ -149,7 +168,8 @@ namespace Tests
             Assert.Equal("1,3", list.Select("1,3,9").GetKeyString());
             Assert.Equal("one,three", list.Select("3,1").GetValueString());
             Assert.Empty(list.Select(string.Empty));
-            Assert.Equal("1.5", new KeyValueCollection { new KeyValue(1.5m, "x") }.GetKeyString());
+            var decimals = new KeyValueCollection { new KeyValue(1.5m, "x"), new KeyValue(2m, "y") };
+            Assert.Equal("1.5", decimals.Select("1.5").GetKeyString());
 
             int events = 0;
             list.ListChanged += (s, e) => events++;
@@ -175,6 +195,7 @@ namespace Tests
         public void EnumsStringPoolAndEnumerables()
         {
             Assert.Equal("Friday", DayOfWeek.Friday.GetEnumDescription());
+            Assert.Equal("Read, Delete", (FileShare.Read | FileShare.Delete).GetEnumDescription());
             Assert.Equal(DayOfWeek.Friday, Enums.Parse<DayOfWeek>("Friday"));
             Assert.Equal(new[] { "Read", "Write" }, (FileAccess.ReadWrite).GetDescriptions().Take(2));
             Assert.Equal("Columns", StringPool.GetString("Columns@Preview"));

@@ -135,7 +135,10 @@ namespace Tests
             Assert.Equal("Press 11,Lathe 12", parameters.GetByKey("machine").AvailableValues.GetValueString());
             Assert.Equal("11", parameters.GetByKey("machine").CurrentValues);
 
+            string changed = null;
+            parameters.GetByKey("line").PropertyChanged += (s, e) => changed = e.PropertyName;
             parameters.GetByKey("line").CurrentValues = "2";
+            Assert.Equal(nameof(Parameter.CurrentKeyValues), changed);
             Assert.Equal("21", parameters.GetByKey("machine").AvailableValues.GetKeyString());
             parameters.GetByKey("machine").CurrentValues = "21";
             Assert.Equal($"http://{box.Address}/fsm/output.dal?line=2&machine=21&format=xml", report.Root.GetQueryURI("output.dal", parameters).ToString());

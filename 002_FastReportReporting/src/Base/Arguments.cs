@@ -43,9 +43,10 @@ namespace FastReport.Reporting.Base
         {
             this.Clear();
 
-            // Splits off a leading "-", "--" or "/" and at most one "=" or space. Split with a
-            // limit of 3 yields the prefix, the name and the value.
-            Regex Spliter = new Regex(@"^-{1,2}|^/|=| ",
+            // Splits off a leading "-", "--" or "/" and at most one "=" or space after the name;
+            // a bare value is not split. Split with a limit of 3 yields the prefix, the name and
+            // the value.
+            Regex Spliter = new Regex(@"^-{1,2}|^/|(?<=^(?:-{1,2}|/)[^= ]*)[= ]",
                 RegexOptions.Compiled | RegexOptions.IgnoreCase);
 
             Regex Remover = new Regex(@"^['""]?(.*?)['""]?$",
@@ -57,7 +58,8 @@ namespace FastReport.Reporting.Base
             {
                 // A bare word gives 1 part, "-x" gives 2 parts, and "-x=v" or "/x:v" gives 3
                 // parts. A colon is not a separator, so "/DEV:COM1" becomes a name-only entry.
-                string[] Parts = Spliter.Split(arg, 3);
+                // A negative number right after a parameter is its value, as in "-tag -1".
+                string[] Parts = Current != null && Regex.IsMatch(arg, @"^-\d+([.,]\d+)?$") ? new[] { arg } : Spliter.Split(arg, 3);
 
                 switch (Parts.Length)
                 {
@@ -68,9 +70,9 @@ namespace FastReport.Reporting.Base
                             // lösche Anführungszeichen
                             Parts[0] = Remover.Replace(Parts[0], "$1");
 
-                            // Keys are stored lower-cased, and a repeated name makes Add throw
-                            // ArgumentException.
-                            Add(Current.ToLower(), Parts[0]);
+                            // Keys are stored lower-cased, and a repeated name keeps its last
+                            // value.
+                            base[Current.ToLower()] = Parts[0];
                             Current = null;
                         }
                         break;
@@ -80,7 +82,7 @@ namespace FastReport.Reporting.Base
                         if (Current != null)
                         {
                             // The previous parameter got no value, set it to true.
-                            Add(Current.ToLower(), "true");
+                            base[Current.ToLower()] = "true";
                         }
 
                         // A value-less flag is held until the next token, which either becomes its
@@ -93,7 +95,7 @@ namespace FastReport.Reporting.Base
                         // The last parameter is still waiting, with no value, set it to true.
                         if (Current != null)
                         {
-                            Add(Current.ToLower(),  "true");
+                            base[Current.ToLower()] = "true";
                         }
 
                         Current = Parts[1];
@@ -101,14 +103,14 @@ namespace FastReport.Reporting.Base
                         Parts[2] = Remover.Replace(Parts[2], "$1");
 
                         // Remember the name
-                        Add(Current.ToLower(), Parts[2].Trim());
+                        base[Current.ToLower()] = Parts[2].Trim();
                         Current = null;
                         break;
                 }
             }
 
             // in the end, if we found a trailing parameter without value, set it to true.
-            if (Current != null) Add(Current.ToLower(), "true");
+            if (Current != null) base[Current.ToLower()] = "true";
         }
 
         public bool Contains(string argument)

@@ -186,8 +186,8 @@ namespace FastReport.Reporting.Base
                 fileData = ReadFully(fs);
                 fs.Close();
             }
-            fileData = Decrypt(fileData, OldKey, true);
-            fileData = Encrypt(fileData, NewKey, true);
+            fileData = Decrypt(fileData, OldKey, useHashing);
+            fileData = Encrypt(fileData, NewKey, useHashing);
 
             using (FileStream fs = new FileStream(Filename, FileMode.Create, FileAccess.Write))
             {
@@ -206,7 +206,7 @@ namespace FastReport.Reporting.Base
                 fileData = ReadFully(fs);
                 fs.Close();
             }
-            Check(fileData, aKey, true);
+            Check(fileData, aKey, useHashing);
         }
 
         private static byte[] ReadFully(Stream stream)

@@ -32,9 +32,9 @@ namespace FastReport.Reporting.Base
 
         public static Exception FromXmlString(string s)
         {
-            // To De-serialize
+            // To De-serialize: only exceptions and the values they hold are built
 
-            SoapFormatter sp = new SoapFormatter(null, new StreamingContext(StreamingContextStates.CrossMachine));
+            SoapFormatter sp = new SoapFormatter(new XML.SoapTypeFilter(typeof(Exception)), new StreamingContext(StreamingContextStates.CrossMachine));
             using (System.IO.MemoryStream ms = new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes(s)))
             {
                 object ds = sp.Deserialize(ms);

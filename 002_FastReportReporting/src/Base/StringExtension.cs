@@ -264,7 +264,7 @@ namespace FastReport.Reporting.Base
         {
             if (characterCount < 5)//#1466
                 return Limit(str, characterCount);
-            if (str.Length <= characterCount - 3)
+            if (str.Length <= characterCount)
                 return str;
             else
                 return str.Substring(0, characterCount - 3) + "...";
@@ -278,10 +278,10 @@ namespace FastReport.Reporting.Base
         /// <returns>Shortened string with prefix ellipsis</returns>
         public static string EllipseLeft(this string str, int characterCount)
         {
-            if (characterCount > str.Length)
+            if (characterCount >= str.Length)
                 return str;                
             else
-                return "..." + str.Substring(str.Length - characterCount, characterCount);
+                return "..." + str.Substring(str.Length - Math.Max(characterCount - 3, 0));
         }
 
         public static Dictionary<string, string> ParseCSV(this string This)
@@ -376,7 +376,7 @@ namespace FastReport.Reporting.Base
 
         public static string KeywordExpansion(this string This, string keyword, string newValue)
         {
-            string pattern = string.Format(@"\${0}:([^c\$]+)\$", keyword);
+            string pattern = string.Format(@"\${0}:([^\$]+)\$", keyword);
             string replace = string.Format(@"${0}: {1}$", keyword, newValue.Replace('$', '_'));
             return Regex.Replace(This, pattern, replace);
         }

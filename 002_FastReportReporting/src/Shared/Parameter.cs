@@ -104,7 +104,7 @@ namespace FastReport.Reporting.Shared
                 }
             }
             if (PropertyChanged != null)
-                PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs("CurrentKeyValue"));
+                PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs("CurrentKeyValues"));
             
         }
         
@@ -205,7 +205,7 @@ namespace FastReport.Reporting.Shared
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return (this.Key ?? string.Empty).GetHashCode();
         }
 
         public override string ToString()

@@ -32,13 +32,13 @@ namespace FastReport.Reporting.Shared {
 
             FastReport.Report r = LoadReportDefinition();
             
-            foreach (var v in this.DataSources)
+            foreach (var v in this.DataSources ?? new DataSource[0])
             { 
                 v.LoadData(this.ParameterCollection);
             }
 
             r.Dictionary.DataSources.Clear();
-            foreach (var v in this.DataSources)
+            foreach (var v in this.DataSources ?? new DataSource[0])
             {
                 r.RegisterData(v.DataTable, v.Name);
                 FastReport.Data.DataSourceBase Test = r.GetDataSource(v.Name);

@@ -63,7 +63,7 @@ namespace FastReport.Reporting.Shared {
                 foreach (var r in f.Report)
                 {
                     r.Root = this;
-                    foreach (var ds in r.DataSources)
+                    foreach (var ds in r.DataSources ?? new DataSource[0])
                     {
                         ds.Root = this;
                     }

@@ -89,7 +89,7 @@ namespace FastReport.Reporting.Base.XML
 
 			using(MemoryStream SOAPStream = new MemoryStream(UTF8Encoding.UTF8.GetBytes(SOAP)))
 			{
-				SoapFormatter soapFormate = new SoapFormatter();
+				SoapFormatter soapFormate = new SoapFormatter(new SoapTypeFilter(typeof(T)), new StreamingContext(StreamingContextStates.All));
 				return (T)soapFormate.Deserialize(SOAPStream);
 			}
 		}
@@ -145,9 +145,12 @@ namespace FastReport.Reporting.Base.XML
 
 
 
+    /// <summary>
+    /// Reads what SerializeToSoap wrote for an exception; other types are refused.
+    /// </summary>
     public static object DeserializeFromSoap(string soapXml)
 		{
-      SoapFormatter soapFormatter = new SoapFormatter(null, new StreamingContext(StreamingContextStates.CrossMachine));
+      SoapFormatter soapFormatter = new SoapFormatter(new SoapTypeFilter(typeof(Exception)), new StreamingContext(StreamingContextStates.CrossMachine));
       using (MemoryStream soapStream = new MemoryStream(Encoding.UTF8.GetBytes(soapXml)))
 			{
 				object result = soapFormatter.Deserialize(soapStream);

@@ -284,7 +284,7 @@ namespace FastReport.Reporting.Shared.Base
             this.LastDayOfWeek = this.FirstDayOfWeek.AddDays(6.0);
 
             // Wochen seit Anfang
-            this.ID = (int)(1 + (this.FirstDayOfWeek.Ticks - _startTimeStamp.Ticks) / (86400L * 10000000L) / (7));
+            this.ID = (int)(1 + Math.Floor((this.FirstDayOfWeek.Ticks - _startTimeStamp.Ticks) / (86400.0 * 10000000L) / (7)));
 
             this.asString = string.Format("{0:0000}/{1:00}", this.Year, this.WeekOfYear);
         }

@@ -52,9 +52,8 @@ namespace FastReport.Reporting.Shared.Base
             // (.*word.*word2.*word3.*), but we use a single match statement.
             System.Text.StringBuilder expr = new StringBuilder();
             expr.Append("^.*");
-            // The regex is built from the unsplit terms, so "a*b" also needs the literal text
-            // "a*b" to appear after the escaping below.
-            List<string> list = keywordList.ToList();
+            // The regex is built from the split terms, so "a*b" needs "a" and "b" in any order.
+            List<string> list = _keywordList.ToList();
             list.ForEach(word =>
             {
                 string wordEscaped = Regex.Escape(word);
@@ -63,8 +62,8 @@ namespace FastReport.Reporting.Shared.Base
             });
 
             // Each lookahead requires its term somewhere after the line start. Multiline lets the
-            // match begin on any line.
-            this.exp = new Regex(expr.ToString(), RegexOptions.Multiline | RegexOptions.IgnoreCase | RegexOptions.Multiline);
+            // match begin on any line, Singleline lets a term stand on a later line.
+            this.exp = new Regex(expr.ToString(), RegexOptions.Multiline | RegexOptions.IgnoreCase | RegexOptions.Singleline);
         }
 
         #region searchData Members

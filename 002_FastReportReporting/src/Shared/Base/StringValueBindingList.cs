@@ -84,15 +84,15 @@ namespace FastReport.Reporting.Shared.Base
 			{
 				if (value != myValue)
 				{
+					// parse the items first, so text that does not parse changes nothing
+					var parsedValues = StringToCollection<decimal>(value);
+
 					// Value keeps the caller's text as given, e.g. "1;2" stays "1;2" rather than
 					// becoming "1;2;".
 					myValue = value;
 
 					// prevent events while constructing the collection
 					supressEvents = true;
-
-					// parse the items
-					var parsedValues = StringToCollection<decimal>(value);
 
 					// add in new items
 					foreach (decimal item in parsedValues)

@@ -44,11 +44,10 @@ namespace FastReport.Reporting.Shared.Collections
             string[] keys = selectedKeys.Split(SeparatorCharacter);
             string firstKey = keys.FirstOrDefault();
             
-            // Split yields strings, so this type check is never true and the string comparison
-            // branch always runs.
-            if (firstKey != null && firstKey.GetType() == typeof(decimal))
+            // The first item's key decides, as in GetKeyString, which writes decimals invariant.
+            if (firstKey != null && this.FirstOrDefault()?.Key is decimal)
             {
-                var items = this.Where(x => keys.Any(y => decimal.Parse(y) == (decimal)x.Key));
+                var items = this.Where(x => keys.Any(y => decimal.Parse(y, CultureInfo.InvariantCulture) == (decimal)x.Key));
                 return new KeyValueCollection(items);
             }
             else

@@ -23,8 +23,8 @@ namespace FastReport.Reporting.Shared.ComponentModel
             System.Reflection.FieldInfo fi = value.GetType().GetField(value.ToString());
 
             // A value with no named field, such as a combined flags value, makes fi null and
-            // throws here.
-            DescriptionAttribute[] attributes = (DescriptionAttribute[])fi.GetCustomAttributes(typeof(DescriptionAttribute), false);
+            // falls back to ToString.
+            DescriptionAttribute[] attributes = (DescriptionAttribute[])fi?.GetCustomAttributes(typeof(DescriptionAttribute), false);
 
             if (attributes != null && attributes.Length > 0)
                 return attributes[0].Description;
