@@ -94,6 +94,15 @@ namespace Tests
             Assert.DoesNotContain("410", text);
             Assert.Contains("/Title <FEFF004F", File.ReadAllText(pdf));
             File.Delete(pdf);
+
+            // a definition file given by a relative name, pointing at the box itself
+            string definition = "def-" + Guid.NewGuid() + ".xml";
+            File.WriteAllText(definition, File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "www", "reports", "index.xml"))
+                .Replace("{ip}", box.Address).Replace("\"output.frx\"", $"\"http://{box.Address}/reports/output.frx\""));
+            RunConsole("-r", definition, "-i", "output", "-o", pdf, "-line", "2", "-machine", "21");
+            Assert.Contains("2 | 21 |", PdfText(pdf));
+            File.Delete(pdf);
+            File.Delete(definition);
         }
 
         [Fact]

@@ -25,9 +25,9 @@ namespace FastReport.Reporting
                 return;
             }
 
-            // new Uri needs an absolute path or URL here; a bare relative file name makes the
-            // constructor throw.
-            Reports reports = Reports.Load(new Uri(report));
+            // An absolute URL is downloaded; anything else, such as "def.xml", is read as a file.
+            Uri uri;
+            Reports reports = Uri.TryCreate(report, UriKind.Absolute, out uri) ? Reports.Load(uri) : Reports.Load(new FileInfo(report));
             Shared.Report reportDefinition = reports.GetByID(id);
 
             // Every switch whose key matches a defined parameter becomes that parameter's value,
