@@ -71,6 +71,7 @@ namespace Tests
         public void BoxesAreFoundByAnnouncementAndByPolling()
         {
             using (new Box("127.0.0.41", "dns=box41", "name=Line41", "version=4.1"))
+            using (new Box("127.0.0.44", "dns=box44", "version="))
             using (var server = new DiscoverServer(false))
             {
                 var found = new List<DiscoverEventArgs>();
@@ -81,18 +82,19 @@ namespace Tests
                 lock (found) announced = found.First(e => e.Dns == "box41");
                 Assert.Equal(new object[] { "127.0.0.41", "Line41", "OEEBox", "4.1", true }, new object[] { announced.IP, announced.Name, announced.Typ, announced.Version, announced.Alive });
 
-                var list = new BindingList<OEEBoxItem> { new OEEBoxItem("old41", "", "", "", "127.0.0.41", DateTime.Now, false), new OEEBoxItem("gone", "1", "Gone", "OEEBox", "127.0.0.49", DateTime.Now, true) };
+                var list = new BindingList<OEEBoxItem> { new OEEBoxItem("old41", "", "", "", "127.0.0.41", DateTime.Now, false), new OEEBoxItem("gone", "1", "Gone", "OEEBox", "127.0.0.49", DateTime.Now, true), new OEEBoxItem("box44", "0.9", "", "", "127.0.0.44", DateTime.Now, false) };
                 var polled = new List<DiscoverEventArgs>();
                 using (var fetcher = new DiscoverAsyncFetcher(list, SynchronizationContext.Current))
                 {
                     fetcher.OnDiscover += (s, e) => { lock (polled) polled.Add(e); };
                     fetcher.Start();
-                    Assert.True(WaitFor(() => { lock (polled) return polled.Count >= 2; }, 15));
+                    Assert.True(WaitFor(() => { lock (polled) return polled.Count >= 3; }, 15));
                 }
                 lock (polled)
                 {
                     Assert.Contains(polled, e => e.Dns == "box41" && e.IP == "127.0.0.41" && e.Name == "Line41" && e.Alive);
                     Assert.Contains(polled, e => e.Dns == "gone" && e.Version == "1" && !e.Alive);
+                    Assert.Contains(polled, e => e.Dns == "box44" && e.Version == "" && e.Alive);
                 }
             }
         }

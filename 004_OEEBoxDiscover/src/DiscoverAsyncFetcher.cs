@@ -121,7 +121,8 @@ namespace OEEBox.Discover
                                 else
                                     name = dns;
 
-                                version = version.Substring(version.IndexOf('=') + 1);
+                                // A box without a version line reports an empty version.
+                                version = version == null ? string.Empty : version.Substring(version.IndexOf('=') + 1);
 
                                 // Raised on the worker thread, not through _context.
                                 if (OnDiscover != null)

@@ -129,7 +129,7 @@ namespace OEEBox.Discover
 			discoverBox.Columns["IP"].Width = 150;
 			discoverBox.Columns["LastSeen"].HeaderText = "letzte mal gesehen";
 			discoverBox.Columns["LastSeen"].Width = 150;
-			discoverBox.Columns["LastSeen"].DefaultCellStyle.Format = "MM.dd.yyyy HH:mm:ss";
+			discoverBox.Columns["LastSeen"].DefaultCellStyle.Format = "dd.MM.yyyy HH:mm:ss";
 			discoverBox.Columns["IsAlive"].HeaderText = "aktiv";
 			discoverBox.Columns["IsAlive"].Width = 50;
 

@@ -7,7 +7,8 @@
 //   anything else               the file below <folder>, e.g. /reports/index.xml
 // It also takes part in UDP discovery: it announces itself with its /discover lines every few
 // seconds and prints the network settings that reach it for its host name.
-// Usage: OEEBox <address[:port]> <folder> [dns=.. name=.. device=.. version=..]
+// Usage: OEEBox <address[:port]> <folder> [dns=.. name=.. device=.. version=..] (an empty value,
+// such as "version=", leaves its line out)
 using System;
 using System.Collections.Generic;
 using System.Configuration;
@@ -32,7 +33,7 @@ namespace OEEBox
             var discover = new Dictionary<string, string> { { "dns", "oeebox" }, { "name", "OEE box" }, { "device", "OEEBox" }, { "version", "1.0" } };
             foreach (string arg in args.Skip(2))
                 discover[arg.Substring(0, arg.IndexOf('='))] = arg.Substring(arg.IndexOf('=') + 1);
-            string discoverText = string.Concat(discover.Select(kv => kv.Key + "=" + kv.Value + "\n"));
+            string discoverText = string.Concat(discover.Where(kv => kv.Value.Length > 0).Select(kv => kv.Key + "=" + kv.Value + "\n"));
 
             new Thread(() => Discovery(IPAddress.Parse(address[0]), discover["dns"], discoverText)) { IsBackground = true }.Start();
 
