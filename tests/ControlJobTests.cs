@@ -79,6 +79,8 @@ namespace Tests
             Field<CheckBox>(box, "OhneBox").Checked = false;
             Assert.Equal(0, box.KalenderwocheID);
             Assert.False(Field<ComboBox>(box, "JahrBox").Visible);
+            box.hasMitTermin = false;
+            Assert.True(Field<ComboBox>(box, "JahrBox").Visible);
         }
 
         [Fact]
@@ -114,6 +116,7 @@ namespace Tests
 
             menu.Single(i => i.Text == "Dienstag").PerformClick();
             Assert.Equal(new DateTime(2021, 2, 16), browser.SelectedDate);
+            Control shown = browser.SelectionResultPanel.Controls[0];
             menu.Single(i => i.Text == "Montag").PerformClick();
             Assert.Equal(new DateTime(2021, 2, 15), browser.SelectedDate);
             menu.Single(i => i.Text == "Sonntag").PerformClick();
@@ -121,6 +124,7 @@ namespace Tests
             Assert.Equal(new DateTime(2021, 2, 21), browser.SelectedDate);
             Assert.Equal(3, returns);
             Assert.Contains("2021/07/7", string.Join("|", browser.SelectionResultPanel.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).Select(c => c.Text)));
+            Assert.True(shown.IsDisposed);
 
             browser.UseDayOfWeek = false;
             Assert.Equal(new DateTime(2021, 2, 15), browser.SelectedDate);
@@ -137,8 +141,10 @@ namespace Tests
             other.Focus();
             Control year = Field<Dictionary<int, Control>>(browser, "_year2Control")[DateTime.Today.Year + 1];
             year.Focus();
+            var weeks = Field<TableLayoutPanel>(browser, "tableLayoutPanelDetails");
             Call(browser, "button_MouseClick", year, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0));
             Assert.Same(year, Field<Control>(browser, "_selectedYearNumberControl"));
+            Assert.True(weeks.IsDisposed);
             Assert.True(Field<TableLayoutPanel>(browser, "tableLayoutPanelDetails").Visible);
         }
 
@@ -150,6 +156,12 @@ namespace Tests
             Func<bool> press = () => { var m = Message.Create(dropDown.Handle, 0x201, IntPtr.Zero, IntPtr.Zero); return Application.FilterMessage(ref m); };
             Assert.True(press());
             Assert.True(dropDown.IsDroppedDown);
+            Assert.True(press());
+            Assert.False(dropDown.IsDroppedDown);
+
+            Call(dropDown, "doOpenDropDown", Point.Empty, true);
+            Assert.True(dropDown.Browser.ReadOnly);
+            Assert.False(dropDown.ReadOnly);
             Assert.True(press());
             Assert.False(dropDown.IsDroppedDown);
         }
@@ -187,6 +199,7 @@ namespace Tests
             view.Root.Children[0].Expand();
             Node(view, "Line 1").Expand();
 
+            Assert.False(Tag(Node(view, "Werk A")).IsRootNode);
             ClickCheckBox(view, "Press");
             Assert.Equal(CheckState.Indeterminate, Tag(Node(view, "Line 1")).IsSelectedTransient);
             Assert.Equal(CheckState.Indeterminate, Tag(Node(view, "Werk A")).IsSelectedTransient);
@@ -209,6 +222,10 @@ namespace Tests
             Field<TextBox>(tree, "textBoxInstantFilter").Text = " ";
             Assert.True(DiscoverTests.WaitFor(() => view.Root.Children.Count == 2, 3));
             Assert.False(view.Root.Children[0].IsExpanded);
+
+            var empty = Show(new MultiSelectionTree());
+            Field<TextBox>(empty, "textBoxInstantFilter").Text = "x";
+            Call(empty, "_filterTimer_Tick", empty, EventArgs.Empty);
         }
 
         [Fact]
@@ -231,12 +248,14 @@ namespace Tests
             Assert.Equal(new[] { "Press" }, nodes);
             Assert.Equal(new[] { "111" }, modified);
             Assert.Equal("111", selector.SelectionResultPanel.Controls[0].Controls[0].Text);
+            Control shown = selector.SelectionResultPanel.Controls[0];
 
             // the selection is committed once when the form closes, however often the tree was entered
             view.SelectedNode = Node(view, "Lathe");
             for (int i = 0; i < 3; i++) Call(selector, "OnEnter", EventArgs.Empty);
             form.Close();
             Assert.Equal(new[] { "111", "112" }, modified);
+            Assert.True(shown.IsDisposed);
         }
 
         [Fact]
@@ -274,6 +293,7 @@ namespace Tests
             tree.Text = "Werk A.Linie 1";
             Assert.Equal(@"Werk A\Linie 1", paths.Single());
             Assert.Equal(new[] { "Werk A", "Linie 1" }, dropDown.SelectionResultPanel.Controls[0].Controls.Cast<Control>().Select(c => c.Text).Where(t => t != ""));
+            Control shown = dropDown.SelectionResultPanel.Controls[0];
             Assert.Throws<ArgumentException>(() => tree.Text = "Werk A.Linie 9");
             tree.AbsoluteChildrenSelectableOnly = true;
             tree.SelectNode(werk);
@@ -286,6 +306,7 @@ namespace Tests
             Application.DoEvents();
             Assert.Equal("Werk A.Linie 1.Presse", tree.Text);
             Assert.False(dropDown.IsDroppedDown);
+            Assert.True(shown.IsDisposed);
         }
 
         [Fact]
@@ -346,6 +367,9 @@ namespace Tests
             var table = Field<TableLayoutPanel>(view, "baseTableLayoutPanel");
             Assert.Equal(new[] { "Name", "Besitzer", "Fehlt" }, table.Controls.OfType<Label>().Select(l => l.Text));
             Assert.Equal(new[] { "Presse", "Werk A", "Feld 'Missing' ist nicht vorhanden!" }, table.Controls.OfType<Panel>().Select(p => p.Controls[0].Text));
+            Control label = table.Controls[0];
+            view.SetUp(new Record { Name = "Drehbank" });
+            Assert.True(label.IsDisposed);
             Assert.True(view.CanShowOnField("Pieces"));
             Assert.False(view.CanShowOnField("Owner"));
             Assert.Equal(new Point(182, 42), view.GetControlStartingPoint(new Point(100, 40), 80));
@@ -419,11 +443,20 @@ namespace Tests
 
                 tree.SetColumnsByView("None");
                 Assert.Equal(string.Empty, tree.GetXMLBySavedView("None"));
+                tree.Columns.Remove(tree.Columns[0]);
+                tree.SetColumnsByView("Test");
+                Assert.Equal("A,C", string.Join(",", tree.Columns.Select(c => c.Header)));
 
                 tree.EnableAutoSaveView(ViewNameTreeViewEnum.Vertaktung);
                 a.Width = 70;
                 Call(tree, "OnLeave", EventArgs.Empty);
                 Assert.Contains("Width=\"70\"", File.ReadAllText("Vertaktung_tv.ctv"));
+                TreeViewAdv other = ColumnTree();
+                other.Name = "other";
+                other.EnableAutoSaveView("Andere");
+                a.Width = 60;
+                Call(tree, "OnLeave", EventArgs.Empty);
+                Assert.Contains("Width=\"60\"", File.ReadAllText("Vertaktung_tv.ctv"));
             }
             finally
             {
@@ -444,6 +477,14 @@ namespace Tests
             Assert.Equal(new[] { true, true, false }, columns.DropDownItems.Cast<ToolStripMenuItem>().Select(i => i.Checked));
             columns.DropDownItems[0].PerformClick();
             Assert.False(tree.Columns[1].IsVisible);
+
+            TreeViewAdv other = ColumnTree();
+            other.Columns.Remove(other.Columns[0]);
+            other.EnableColumnContextMenu();
+            columns.DropDownItems.Clear();
+            Call(columns, "OnMouseHover", EventArgs.Empty);
+            Assert.Equal(new[] { "A", "B", "C" }, columns.DropDownItems.Cast<ToolStripMenuItem>().Select(i => i.Text));
+            Call(other.ContextMenuStrip.Items[0], "OnMouseHover", EventArgs.Empty);
 
             tree.ContextMenuStrip = new ContextMenuStrip();
             Assert.Single(tree.ContextMenuStrip.Items.Cast<ToolStripItem>(), i => i.Text == "Spalten");

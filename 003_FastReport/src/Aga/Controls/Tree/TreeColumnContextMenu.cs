@@ -41,6 +41,7 @@ namespace Aga.Controls.Tree
 
         private static void OnContextMenuStripChanged(object sender, EventArgs e)
         {
+            TreeControl = (TreeViewAdv)sender;
             // Creating a strip here raises this event once more; the Tag check in
             // CreateBaseColumnMenu stops the item being added twice.
             CreateBaseToolStripMenuItem();
@@ -50,11 +51,11 @@ namespace Aga.Controls.Tree
         /// <summary>
         /// Handles the MouseHover event of the column menu item.
         /// </summary>
-        /// <param name="sender">The source of the event.</param>
+        /// <param name="sender">The tree whose column menu item is hovered.</param>
         /// <param name="eventArgs">The <see cref="EventArgs"/> instance containing the event data.</param>
         private static void OnContextMenuOpening(object sender, EventArgs eventArgs)
         {
-            TreeControl.GetTreeColumnMenu();
+            ((TreeViewAdv)sender).GetTreeColumnMenu();
         }
 
         public static void GetTreeColumnMenu(this TreeViewAdv control)
@@ -71,7 +72,8 @@ namespace Aga.Controls.Tree
                 BaseColumnMenu = new ToolStripMenuItem("Spalten");
                 // The list is rebuilt on every hover, so check marks follow the current column
                 // visibility.
-                BaseColumnMenu.MouseHover += OnContextMenuOpening;
+                TreeViewAdv tree = TreeControl;
+                BaseColumnMenu.MouseHover += (sender, e) => OnContextMenuOpening(tree, e);
                 BaseColumnMenu.Tag = "TreeColumnContextMenu";
                 TreeControl.ContextMenuStrip.Items.Add(BaseColumnMenu);
             }

@@ -77,7 +77,8 @@ namespace Aga.Controls.Tree
             TreeControl.ColumnWidthChanged += OnColViewChanged;
             TreeControl.DragLeave += OnColViewChanged;
             TreeControl.ColumnClicked += OnColViewChanged;
-            TreeControl.Leave += OnColViewLeave;
+            // The handler keeps this tree and its view name, so each tree saves its own view.
+            TreeControl.Leave += (sender, e) => OnColViewLeave(control, viewName);
         }
 
         /// <summary>
@@ -159,13 +160,13 @@ namespace Aga.Controls.Tree
             _SetSerializableColumns2Tree();
         }
 
-        private static void OnColViewLeave(object sender, EventArgs e)
+        private static void OnColViewLeave(TreeViewAdv control, string viewName)
         {
             if (IsDirty)
             {
-                // Passes the stored name without the suffix; the flag is cleared only after the
-                // save returns, so a save that throws leaves the view dirty for the next leave.
-                SaveColumnsView(TreeControl, _viewName);
+                // Passes the name without the suffix; the flag is cleared only after the save
+                // returns, so a save that throws leaves the view dirty for the next leave.
+                SaveColumnsView(control, viewName);
                 IsDirty = false;
             }
         }
@@ -202,7 +203,8 @@ namespace Aga.Controls.Tree
                         // ascending inserts rebuild it, for example A,B,C saved as C0,A1,B2 gives
                         // C,A,B after the first insert.
                         TreeControl.Columns.Remove(treeCol);
-                        TreeControl.Columns.Insert(serCol.Rang, treeCol);
+                        // A saved place past the current columns puts the column last.
+                        TreeControl.Columns.Insert(Math.Min(serCol.Rang, TreeControl.Columns.Count), treeCol);
                         treeCol.IsVisible = serCol.IsVisible;
                         treeCol.Width = serCol.Width;
                         treeCol.SortOrder = serCol.ColSortOrder;

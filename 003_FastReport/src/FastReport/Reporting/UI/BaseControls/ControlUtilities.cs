@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 
@@ -75,6 +76,16 @@ namespace FastReport.Reporting.UI.BaseControls
         public static void EnableFocus(this Control c, bool isEnabled)
         {
             ControlUtilities.SetControlStyle(c, ControlStyles.Selectable, isEnabled);
+        }
+
+        /// <summary>
+        /// Removes the child controls and disposes them, so that their window handles are released.
+        /// </summary>
+        public static void ClearAndDispose(this Control.ControlCollection controls)
+        {
+            foreach (Control child in controls.Cast<Control>().ToList())
+                child.Dispose();
+            controls.Clear();
         }
 
         /// <summary>

@@ -188,9 +188,10 @@ namespace FastReport.Reporting.UI.BaseControls
 
         private void OnMouseDownClick(Point point)
         {
+            Point client = PointToClient(point);
             MouseEventArgs eventArgs =
                new MouseEventArgs(
-                  System.Windows.Forms.MouseButtons.Left, 1, point.X, point.Y, 0
+                  System.Windows.Forms.MouseButtons.Left, 1, client.X, client.Y, 0
                );
             base.OnMouseDown(eventArgs);
 

@@ -31,10 +31,10 @@ namespace FastReport.Reporting.UI.BaseControls
 			set
 			{
 				if (_hasMitTermin == value) return;
-				_hasMitTermin = value;
 				// Hiding the checkbox forces a date, since there is then no way to choose "without
-				// date".
-				if (!hasMitTermin) MitTermin = true;
+				// date". This runs while the checkbox is still there, so the year and week show.
+				if (!value) MitTermin = true;
+				_hasMitTermin = value;
 				OhneBox.Visible = hasMitTermin;
 				if (PropertyChanged != null)
 					PropertyChanged(this, new PropertyChangedEventArgs("hasMitTermin"));

@@ -100,8 +100,8 @@ namespace FastReport.Reporting.UI.BaseControls
             base.WndProc(ref m);
             if (m.Msg == WM_PAINT && LeadingPlace > 0)
             {
-                // The Graphics from FromHwnd is never disposed here.
-                System.Drawing.Graphics g = System.Drawing.Graphics.FromHwnd(this.Handle);
+                // The Graphics from FromHwnd is disposed at the end of this block.
+                using System.Drawing.Graphics g = System.Drawing.Graphics.FromHwnd(this.Handle);
                 System.Drawing.Rectangle r = new System.Drawing.Rectangle(0, 0, this.Width, this.Height);
                 System.Windows.Forms.ControlPaint.DrawBorder(g, r, GetLeadingColor(), _borderStyle);
             }

@@ -147,7 +147,7 @@ namespace FastReport.Reporting.UI.BaseControls {
 		}
 
 		private void pictureBox1_MouseUp(object sender, MouseEventArgs e) {
-			if (pictureBox1.Bounds.Contains(e.Location)) {
+			if (pictureBox1.ClientRectangle.Contains(e.Location)) {
 				control_MouseHover(sender, e);
 			}
 			else {
@@ -627,7 +627,7 @@ namespace FastReport.Reporting.UI.BaseControls {
 				});
 			}
 
-			_browserModel.UpdateFilter(textFilter);
+			_browserModel?.UpdateFilter(textFilter);
 			// A non-empty filter expands the root nodes. An empty one collapses everything and
 			// restores the filter-view image.
 			if (!string.IsNullOrWhiteSpace(textFilter)) {

@@ -244,7 +244,7 @@ namespace FastReport.Reporting.UI.BaseControls
             int labelWidth = 100;
 
             // clear any previous/existing controls and initialize the table
-            baseTableLayoutPanel.Controls.Clear();
+            baseTableLayoutPanel.Controls.ClearAndDispose();
             baseTableLayoutPanel.RowStyles.Clear();
             baseTableLayoutPanel.ColumnStyles.Clear();
 
@@ -297,7 +297,8 @@ namespace FastReport.Reporting.UI.BaseControls
                 fieldTxtContainer.Controls.Add(fieldTxt);
 
                 // now calculate the TEXT height needed so we can size the txt control height
-                Size s = TextRenderer.MeasureText(fieldTxt.CreateGraphics(), fieldTxt.Text, fieldTxt.Font);
+                using Graphics graphics = fieldTxt.CreateGraphics();
+                Size s = TextRenderer.MeasureText(graphics, fieldTxt.Text, fieldTxt.Font);
 
                 int txtHeight = GetTextBoxHeight(fieldTxt);
 
@@ -347,8 +348,9 @@ namespace FastReport.Reporting.UI.BaseControls
             string txt = textBox.Text.Replace("\r\n", "\r");
             string[] txtArray = txt.Split(splitter);
 
+            using Graphics graphics = textBox.CreateGraphics();
             int charHeight = TextRenderer
-                .MeasureText(textBox.CreateGraphics(), "A", textBox.Font, textBox.Size, TextFormatFlags.WordBreak)
+                .MeasureText(graphics, "A", textBox.Font, textBox.Size, TextFormatFlags.WordBreak)
                 .Height;
 
             int height = 0;
@@ -362,7 +364,7 @@ namespace FastReport.Reporting.UI.BaseControls
                 }
                 else
                 {
-                    Size s = TextRenderer.MeasureText(textBox.CreateGraphics(), t, textBox.Font, textBox.Size, TextFormatFlags.WordBreak);
+                    Size s = TextRenderer.MeasureText(graphics, t, textBox.Font, textBox.Size, TextFormatFlags.WordBreak);
                     if (s.Width > textBox.Width)
                     {
                         // Lines wider than the box count as ceiling(width / box width) wrapped

@@ -338,6 +338,7 @@ namespace FastReport.Reporting.UI.BaseControls
         return;
 
       this.Controls.Remove(pictureBox);
+      pictureBox.Image.Dispose();
       pictureBox.Dispose();
       pictureBox = null;
     }

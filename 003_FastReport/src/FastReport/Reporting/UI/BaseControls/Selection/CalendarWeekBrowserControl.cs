@@ -502,7 +502,7 @@ namespace FastReport.Reporting.UI.BaseControls.Selection
             tableLayoutPanelDetails = new TableLayoutPanel();
             tableLayoutPanelDetails.Size = new System.Drawing.Size(423, 253);
             tableLayoutPanelDetails.EnabledChanged += this.onTableLayoutPanelDetailsEnabledChanged;
-            splitContainer1.Panel2.Controls.Clear();
+            splitContainer1.Panel2.Controls.ClearAndDispose();
             splitContainer1.Panel2.Controls.Add(tableLayoutPanelDetails);
             tableLayoutPanelDetails.SuspendLayout();
             //
@@ -653,7 +653,7 @@ namespace FastReport.Reporting.UI.BaseControls.Selection
                 // in use.
                 if (UseDayOfWeek & doUpdateSelection)
                 {
-                    contextMenuStripDaySelector.Show(100, 100);
+                    contextMenuStripDaySelector.Show(MousePosition);
                 }
                 return;
             }
@@ -792,9 +792,9 @@ namespace FastReport.Reporting.UI.BaseControls.Selection
 
 
             SelectionResultPanel.BorderStyle = BorderStyle.FixedSingle;
-            // The panel's previous contents are discarded, so each call shows only the latest
+            // The panel's previous contents are disposed, so each call shows only the latest
             // selection.
-            SelectionResultPanel.Controls.Clear();
+            SelectionResultPanel.Controls.ClearAndDispose();
             SelectionResultPanel.Controls.Add(mainPanel);
 
             // Clicks on the result are forwarded as this control's Click.

@@ -8,6 +8,7 @@ namespace FastReport.Reporting.UI.BaseControls.Selection
   public class DropDownCalendarWeekBrowserControl : DropDownControlEx, ISupportColorProvider
   {
     CalendarWeekBrowserControl _browser;
+    bool _readOnly;
     public DropDownCalendarWeekBrowserControl()
     {
       this.Browser = new CalendarWeekBrowserControl()
@@ -94,6 +95,7 @@ namespace FastReport.Reporting.UI.BaseControls.Selection
         if (this._browser != null)
         {
           resultpanel = this._browser.SelectionResultPanel;
+          this._browser.PropertyChanged -= this.onBrowserPropertyChanged;
         }
 
         this._browser = value;
@@ -106,6 +108,9 @@ namespace FastReport.Reporting.UI.BaseControls.Selection
 
         this._browser.SelectionResultPanel = resultpanel;
         this.InitializeDropDown(this._browser);
+        // Browser property changes are forwarded under the same names, so bindings on this control
+        // see them.
+        this._browser.PropertyChanged += this.onBrowserPropertyChanged;
       }
     }
 
@@ -120,12 +125,13 @@ namespace FastReport.Reporting.UI.BaseControls.Selection
           return false;
         }
 
-        return this.Browser.ReadOnly;
+        return this._readOnly;
       }
 
       // The result panel is disabled while read-only so it cannot be used to change the selection.
       set
       {
+        this._readOnly = value;
         if (this.SelectionResultPanel != null)
         {
           this.SelectionResultPanel.Enabled = !value;
@@ -232,10 +238,6 @@ namespace FastReport.Reporting.UI.BaseControls.Selection
 
       // The initial text shows week 0, which the ID description calls unused.
       this.Text = new KalenderWoche(0).ToString();
-
-      // Browser property changes are forwarded under the same names, so bindings on this control
-      // see them.
-      this.Browser.PropertyChanged += this.onBrowserPropertyChanged;
     }
 
     void onBrowserPropertyChanged(object sender, PropertyChangedEventArgs e)

@@ -71,7 +71,7 @@ namespace FastReport.Reporting.UI.BaseControls.Selection
             layoutPanel.Dock = DockStyle.Fill;
             layoutPanel.Controls.Add(allSelectedKeys);
 
-            SelectionResultPanel.Controls.Clear();
+            SelectionResultPanel.Controls.ClearAndDispose();
             SelectionResultPanel.Controls.Add(layoutPanel);
         }
 

@@ -79,7 +79,7 @@ namespace FastReport.Reporting.UI.BaseControls.Selection
       }
 
       // Old content is cleared only after the new panel is fully built.
-      this.SelectionResultPanel.Controls.Clear();
+      this.SelectionResultPanel.Controls.ClearAndDispose();
       this.SelectionResultPanel.Controls.Add(layoutPanel);
     }
 

@@ -59,7 +59,7 @@ namespace FastReport.Reporting.UI.BaseControls.Selection.MultiSelection.AgaSuppo
         /// <value>
         /// 	<c>true</c> if this instance is root node; otherwise, <c>false</c>.
         /// </value>
-        public bool IsRootNode => Parent == null || Parent.Data.Equals(Data);
+        public bool IsRootNode => Parent == null || Equals(Parent.Data, Data);
 
         /// <summary>
         /// Gets or sets a value indicating whether this instance is selected.
