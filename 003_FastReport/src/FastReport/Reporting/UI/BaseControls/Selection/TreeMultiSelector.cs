@@ -110,6 +110,8 @@ namespace FastReport.Reporting.UI.BaseControls.Selection
         {
             // Detaches the handler wired in the constructor before base disposal.
             SelectionModified -= TreeSelector_SelectionModified;
+            if (disposing)
+                components?.Dispose();
             base.Dispose(disposing);
         }
     }
