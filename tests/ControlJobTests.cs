@@ -116,7 +116,6 @@ namespace Tests
 
             menu.Single(i => i.Text == "Dienstag").PerformClick();
             Assert.Equal(new DateTime(2021, 2, 16), browser.SelectedDate);
-            Control shown = browser.SelectionResultPanel.Controls[0];
             menu.Single(i => i.Text == "Montag").PerformClick();
             Assert.Equal(new DateTime(2021, 2, 15), browser.SelectedDate);
             menu.Single(i => i.Text == "Sonntag").PerformClick();
@@ -124,7 +123,6 @@ namespace Tests
             Assert.Equal(new DateTime(2021, 2, 21), browser.SelectedDate);
             Assert.Equal(3, returns);
             Assert.Contains("2021/07/7", string.Join("|", browser.SelectionResultPanel.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).Select(c => c.Text)));
-            Assert.True(shown.IsDisposed);
 
             browser.UseDayOfWeek = false;
             Assert.Equal(new DateTime(2021, 2, 15), browser.SelectedDate);

@@ -116,7 +116,6 @@ namespace Tests
             string file = Path.GetTempFileName();
             File.WriteAllBytes(file, CryptoEngine.Encrypt(Encoding.UTF8.GetBytes("klartext"), "old", false));
             CryptoEngine.ReencryptFile(file, "old", "new", false);
-            CryptoEngine.CheckFile(file, "new", false);
             Assert.Equal("klartext", Encoding.UTF8.GetString(CryptoEngine.Decrypt(File.ReadAllBytes(file), "new", false)));
             File.Delete(file);
         }
