@@ -22,7 +22,7 @@ using static Tests.ControlTests;
 
 namespace Tests
 {
-    /// <summary>The 003 controls as a caller uses them, each shown in a form (under Xvfb).</summary>
+    /// <summary>The FastReport.Reporting.UI controls as a caller uses them, each shown in a form (under Xvfb).</summary>
     public class ControlJobTests : IDisposable
     {
         readonly Form form = new Form { Size = new Size(700, 500) };

@@ -85,7 +85,7 @@ namespace ControlsExample
 
         public ExampleForm()
         {
-            Text = "003 controls";
+            Text = "FastReport.Reporting.UI controls";
             Size = new Size(900, 650);
             var split = new ReportSplitContainer { Dock = DockStyle.Fill, Orientation = System.Windows.Forms.Orientation.Horizontal, SplitterDistance = 450 };
             split.Panel1.Controls.Add(tabs);
