@@ -54,7 +54,7 @@ namespace FastReport.Reporting.Base
             byte[] arrayToEncrypt = UTF8Encoding.UTF8.GetBytes(valueString);
             arrayToEncrypt = Encrypt(arrayToEncrypt, key, useHashing);
 
-            return Convert.ToBase64String(arrayToEncrypt); ;
+            return Convert.ToBase64String(arrayToEncrypt);
         }
 
         static public string Key

@@ -37,8 +37,7 @@ namespace FastReport.Reporting.Base
             SoapFormatter sp = new SoapFormatter(new XML.SoapTypeFilter(typeof(Exception)), new StreamingContext(StreamingContextStates.CrossMachine));
             using (System.IO.MemoryStream ms = new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes(s)))
             {
-                object ds = sp.Deserialize(ms);
-                return (Exception)ds;
+                return (Exception)sp.Deserialize(ms);
             }
         }
     }

@@ -1,5 +1,3 @@
-using FastReport.Data;
-
 namespace FastReport.Reporting.Base {
     public interface IArguments {
         void SetArgs(string[] Args);

@@ -67,8 +67,7 @@ namespace FastReport.Reporting.Base
                     }
                 }
 
-                var uncompressedString = Encoding.UTF8.GetString(buffer);
-                return uncompressedString;
+                return Encoding.UTF8.GetString(buffer);
             }
         }
 

@@ -20,7 +20,6 @@ namespace FastReport.Reporting.Shared {
             string data = string.Empty;
             try
             {
-                string p = parameters.ToString();
                 System.Uri uri = Root.GetQueryURI(this.QueryFile, parameters);
                 data = FastReport.Reporting.Base.WebDownload.DownloadString(uri);
                 this.DataTable = FastReport.Reporting.Base.XML.SerialisationBase<System.Data.DataTable>.FromString(data);

@@ -1,5 +1,3 @@
-using FastReport.Data;
-
 namespace FastReport.Reporting.Shared {
     public interface IKeyValue {
         object Key { get; }

@@ -1,7 +1,4 @@
 using System;
-using FastReport.Data;
-using System.Windows.Forms;
-using System.Windows.Forms.Design;
 
 namespace FastReport.Reporting.Shared {
 	/// <summary>

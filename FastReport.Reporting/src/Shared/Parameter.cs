@@ -7,7 +7,7 @@ namespace FastReport.Reporting.Shared
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://reports.example/reports")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://reports-host.example/reports")]
     public class Parameter : IReportsRootSink, System.ComponentModel.INotifyPropertyChanged
     {
         private string nameField;

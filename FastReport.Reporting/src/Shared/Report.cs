@@ -41,9 +41,9 @@ namespace FastReport.Reporting.Shared {
             foreach (var v in this.DataSources ?? new DataSource[0])
             {
                 r.RegisterData(v.DataTable, v.Name);
-                FastReport.Data.DataSourceBase Test = r.GetDataSource(v.Name);
-                if (Test == null) throw new Exception("Datasource does not exists in Report: " + v.Name);
-                r.GetDataSource(v.Name).Enabled = true;
+                FastReport.Data.DataSourceBase dataSource = r.GetDataSource(v.Name);
+                if (dataSource == null) throw new Exception("Datasource does not exists in Report: " + v.Name);
+                dataSource.Enabled = true;
             }
             
             r.Prepare();

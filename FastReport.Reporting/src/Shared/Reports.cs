@@ -98,11 +98,10 @@ namespace FastReport.Reporting.Shared {
         }
         public Uri GetQueryURI(string dalFileName, ParameterCollection parameter)
         {
-            string HostFromXml = new Uri(this.ReportSource).Host;
-            string _QueryURI = QueryURI.Replace("{ip}", HostFromXml);
+            string host = new Uri(this.ReportSource).Host;
+            string queryURI = QueryURI.Replace("{ip}", host);
 
-            System.Uri u = UriHelper.Build(_QueryURI, dalFileName, "xml", parameter, false);
-            return u;
+            return UriHelper.Build(queryURI, dalFileName, "xml", parameter, false);
         }
 
         #region work methodes

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Web;
-using FastReport.Utils;
 
 namespace FastReport.Reporting.Shared
 {
@@ -18,8 +17,7 @@ namespace FastReport.Reporting.Shared
                 query[p.Key] = p.CurrentKeyValues.GetKeyString();
             }
             var b = new UriBuilder(root) { Query = query.ToString() };
-            Uri u = b.Uri;
-            return u;
+            return b.Uri;
         }
 
         public static Uri Build(string root, string fileName, string format, ParameterCollection parameters, bool appendFileName = true)
@@ -43,8 +41,7 @@ namespace FastReport.Reporting.Shared
             // Set last, so a parameter whose key is "format" is overwritten.
             query["format"] = format;
             var b = new UriBuilder(root) { Query = query.ToString() };
-            Uri u = b.Uri;
-            return u;
+            return b.Uri;
         }
 
          

@@ -36,12 +36,6 @@ namespace FastReport.Reporting.Base.XML
     {
       if (value == null) return string.Empty;
 
-      XmlWriterSettings settings1 = new XmlWriterSettings();
-      settings1.Encoding = new UTF8Encoding(false);
-      settings1.Indent = true;
-      settings1.OmitXmlDeclaration = false;
-      settings1.NewLineOnAttributes = false;
-
       XmlSerializer serializer = new XmlSerializer(value.GetType());
       using (StringWriter textWriter = new Utf8StringWriter())
       {
@@ -66,8 +60,7 @@ namespace FastReport.Reporting.Base.XML
       {
         return null;
       }
-      XmlSerializer serializer1 = new XmlSerializer(type);
-      XmlReaderSettings settings1 = new XmlReaderSettings();
+      XmlSerializer serializer = new XmlSerializer(type);
       
       using(StringReader textReader = new StringReader(xml))
       {
@@ -75,7 +68,7 @@ namespace FastReport.Reporting.Base.XML
           {
               xmlReader.DtdProcessing = DtdProcessing.Prohibit;
               xmlReader.XmlResolver = null;
-              return serializer1.Deserialize(xmlReader);
+              return serializer.Deserialize(xmlReader);
           }
       }
     }
@@ -89,8 +82,8 @@ namespace FastReport.Reporting.Base.XML
 
 			using(MemoryStream SOAPStream = new MemoryStream(UTF8Encoding.UTF8.GetBytes(SOAP)))
 			{
-				SoapFormatter soapFormate = new SoapFormatter(new SoapTypeFilter(typeof(T)), new StreamingContext(StreamingContextStates.All));
-				return (T)soapFormate.Deserialize(SOAPStream);
+				SoapFormatter soapFormatter = new SoapFormatter(new SoapTypeFilter(typeof(T)), new StreamingContext(StreamingContextStates.All));
+				return (T)soapFormatter.Deserialize(SOAPStream);
 			}
 		}
 
@@ -153,8 +146,7 @@ namespace FastReport.Reporting.Base.XML
       SoapFormatter soapFormatter = new SoapFormatter(new SoapTypeFilter(typeof(Exception)), new StreamingContext(StreamingContextStates.CrossMachine));
       using (MemoryStream soapStream = new MemoryStream(Encoding.UTF8.GetBytes(soapXml)))
 			{
-				object result = soapFormatter.Deserialize(soapStream);
-        return result;
+				return soapFormatter.Deserialize(soapStream);
 			}
 		}
 

@@ -1,5 +1,3 @@
-using FastReport.Data;
-
 namespace FastReport.Reporting.Shared.Base {
     public interface IStringSearch {
         /// <summary>

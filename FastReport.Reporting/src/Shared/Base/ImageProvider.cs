@@ -66,13 +66,10 @@ namespace FastReport.Reporting.Shared.Base
         {
             List<string> missingImages = new List<string>();
             var keys = Enum.GetValues(typeof(ImageProviderKey)).Cast<ImageProviderKey>();
-            string ns = typeof(ImageProvider).Namespace;
-            string iName = typeof(ImageProvider).Name;
             var assembly = typeof(ImageProvider).Assembly;
             keys.ForEach(key => {
-                // The resource name is fixed, not built from ns, so moving the class to another
-                // namespace or renaming it breaks lookup.
-                string imgPath = string.Format(String.Format(@"FastReport.Reporting.Shared.Base.ImageProvider.Images.{0}.png", key));
+                // The resource name is fixed; the project file embeds each image under it.
+                string imgPath = string.Format(@"FastReport.Reporting.Shared.Base.ImageProvider.Images.{0}.png", key);
                 Stream stream = Stream.Null;
                 try
                 {

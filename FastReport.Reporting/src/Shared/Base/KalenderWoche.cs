@@ -231,12 +231,12 @@ namespace FastReport.Reporting.Shared.Base
 
         private static DateTime GetMondayByCalendarWeek(int year, int weekOfYear)
         {
-            DateTime date1 = new DateTime(year, 1, 1);
+            DateTime newYear = new DateTime(year, 1, 1);
             // Moves 1 January back to the culture's first weekday. The result can fall in the
             // previous year.
-            int num = (int)System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek - (int)date1.DayOfWeek;
-            DateTime time = date1.AddDays((double)num);
-            int CalendarWeek = System.Globalization.CultureInfo.CurrentCulture.Calendar.GetWeekOfYear(time,
+            int offset = (int)System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek - (int)newYear.DayOfWeek;
+            DateTime firstWeekStart = newYear.AddDays(offset);
+            int CalendarWeek = System.Globalization.CultureInfo.CurrentCulture.Calendar.GetWeekOfYear(firstWeekStart,
                 System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.CalendarWeekRule,
                 System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek);
 
@@ -244,7 +244,7 @@ namespace FastReport.Reporting.Shared.Base
             {
                 weekOfYear -= 1;
             }
-            return time.AddDays((double)(weekOfYear * 7));
+            return firstWeekStart.AddDays(weekOfYear * 7);
         }
 
         private void initialize(DateTime date)
@@ -284,7 +284,7 @@ namespace FastReport.Reporting.Shared.Base
             this.LastDayOfWeek = this.FirstDayOfWeek.AddDays(6.0);
 
             // Wochen seit Anfang
-            this.ID = (int)(1 + Math.Floor((this.FirstDayOfWeek.Ticks - _startTimeStamp.Ticks) / (86400.0 * 10000000L) / (7)));
+            this.ID = (int)(1 + Math.Floor((this.FirstDayOfWeek.Ticks - _startTimeStamp.Ticks) / (double)TimeSpan.TicksPerDay / 7));
 
             this.asString = string.Format("{0:0000}/{1:00}", this.Year, this.WeekOfYear);
         }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Collections;
-using System.Data.SqlClient;
 using FastReport.Reporting.Shared.Base;
 
 namespace FastReport.Reporting.Shared.Collections {

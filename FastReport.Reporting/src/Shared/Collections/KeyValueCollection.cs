@@ -22,13 +22,11 @@ namespace FastReport.Reporting.Shared.Collections
 
         public object[] GetKeys()
         {
-            List<object> keys = this.Select(kv => kv.Key).ToList();
-            return keys.ToArray();
+            return this.Select(kv => kv.Key).ToArray();
         }
         public string[] GetValues()
         {
-            List<string> keys = this.Select(kv => kv.Value).ToList();
-            return keys.ToArray();
+            return this.Select(kv => kv.Value).ToArray();
         }
 
         public IKeyValueCollection Select(IKeyValueCollection selectedKeys)

@@ -61,8 +61,7 @@ namespace FastReport.Reporting.Shared.ComponentModel
             var kvList = GetValues(value.GetType());
             // Matches by bit overlap, so a zero-valued member never matches and a flag set to 5
             // yields the descriptions of members 1, 4 and 5.
-            IEnumerable<string> descr = kvList.Where(kv => (enumValue & Convert.ToInt32(kv.Value)) > 0).Select(kv => kv.Key);
-            return descr;
+            return kvList.Where(kv => (enumValue & Convert.ToInt32(kv.Value)) > 0).Select(kv => kv.Key);
         }
     }
 }
