@@ -90,9 +90,9 @@ namespace Aga.Controls.Tree
 
         private static bool ContainsBaseColumnMenu()
         {
-            foreach (var itemtest in TreeControl.ContextMenuStrip.Items)
+            foreach (var item in TreeControl.ContextMenuStrip.Items)
             {
-                ToolStripMenuItem menuItem = itemtest as ToolStripMenuItem;
+                ToolStripMenuItem menuItem = item as ToolStripMenuItem;
                 if (menuItem != null)
                     if (menuItem.Tag != null
                         && menuItem.Tag.ToString() == "TreeColumnContextMenu")
@@ -105,9 +105,9 @@ namespace Aga.Controls.Tree
 
         private static ToolStripMenuItem GetBaseColumnMenu()
         {
-            foreach (var itemtest in TreeControl.ContextMenuStrip.Items)
+            foreach (var item in TreeControl.ContextMenuStrip.Items)
             {
-                ToolStripMenuItem menuItem = itemtest as ToolStripMenuItem;
+                ToolStripMenuItem menuItem = item as ToolStripMenuItem;
                 if (menuItem != null)
                     if (menuItem.Tag != null
                         && menuItem.Tag.ToString() == "TreeColumnContextMenu")
@@ -130,15 +130,15 @@ namespace Aga.Controls.Tree
             // Cleared first so repeated hovers do not duplicate entries; entries are sorted by
             // header, not by display order.
             menuItem.DropDownItems.Clear();
-            List<TreeColumn> OrderedList = (from n in TreeControl.Columns orderby n.Header select n).ToList();
-            foreach (TreeColumn col in OrderedList)
+            List<TreeColumn> orderedColumns = (from n in TreeControl.Columns orderby n.Header select n).ToList();
+            foreach (TreeColumn col in orderedColumns)
             {
-                ToolStripMenuItem childContextMenStrip = new ToolStripMenuItem(col.Header);
-                childContextMenStrip.Checked = col.IsVisible;
-                childContextMenStrip.Click += OnContextCheckChanged;
+                ToolStripMenuItem columnItem = new ToolStripMenuItem(col.Header);
+                columnItem.Checked = col.IsVisible;
+                columnItem.Click += OnContextCheckChanged;
 
-                childContextMenStrip.Tag = col;
-                menuItem.DropDownItems.Add(childContextMenStrip);
+                columnItem.Tag = col;
+                menuItem.DropDownItems.Add(columnItem);
             }
         }
 
@@ -149,10 +149,10 @@ namespace Aga.Controls.Tree
         /// <param name="e">The <see cref="EventArgs"/> instance containing the event data.</param>
         private static void OnContextCheckChanged(object sender, EventArgs e)
         {
-            ToolStripMenuItem AsTS = sender as ToolStripMenuItem;
-            if (AsTS != null)
+            ToolStripMenuItem columnItem = sender as ToolStripMenuItem;
+            if (columnItem != null)
             {
-                TreeColumn column = (TreeColumn)AsTS.Tag;
+                TreeColumn column = (TreeColumn)columnItem.Tag;
                 // Flips the column itself; the item's check mark is not changed here and is only
                 // refreshed when the list is rebuilt on the next hover.
                 column.IsVisible = !column.IsVisible;

@@ -103,10 +103,7 @@ namespace Aga.Controls.Tree
         public static void SetColumnsByString(this TreeViewAdv control, string propertySetting)
         {
             TreeControl = control;
-            // The cast throws if the string does not deserialize to a column list.
-            object _Obj = SerialisationBase<List<SerializableTreeColumn>>.FromString(propertySetting);
-            List<SerializableTreeColumn> ser = (List<SerializableTreeColumn>)_Obj;
-            control.SetSerializableColumns2Tree(ser);
+            control.SetSerializableColumns2Tree(SerialisationBase<List<SerializableTreeColumn>>.FromString(propertySetting));
         }
         #endregion
         #region Private Members
@@ -187,18 +184,18 @@ namespace Aga.Controls.Tree
                 && SerializableTreeColumns != null)
             {
                 // Headers are the match key; Add throws if two columns share a header.
-                Dictionary<string, TreeColumn> HeaderNames = new Dictionary<string, TreeColumn>();
-                foreach (var COL in TreeControl.Columns)
+                Dictionary<string, TreeColumn> columnsByHeader = new Dictionary<string, TreeColumn>();
+                foreach (var column in TreeControl.Columns)
                 {
-                    HeaderNames.Add(COL.Header, COL);
+                    columnsByHeader.Add(column.Header, column);
                 }
                 foreach (SerializableTreeColumn serCol in SerializableTreeColumns)
                 {
                     // Saved entries with no matching header are skipped, and columns without a
                     // saved entry keep their place.
-                    if (HeaderNames.ContainsKey(serCol.ColName))
+                    if (columnsByHeader.ContainsKey(serCol.ColName))
                     {
-                        TreeColumn treeCol = HeaderNames[serCol.ColName];
+                        TreeColumn treeCol = columnsByHeader[serCol.ColName];
                         // Entries are applied in list order; with a list saved in index order,
                         // ascending inserts rebuild it, for example A,B,C saved as C0,A1,B2 gives
                         // C,A,B after the first insert.

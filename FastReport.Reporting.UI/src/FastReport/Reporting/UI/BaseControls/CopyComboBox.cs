@@ -23,16 +23,16 @@ namespace FastReport.Reporting.UI.BaseControls
 
         protected override void DefWndProc(ref Message m)
         {
-            var hexVal = (Control.WindowsMessage.WM)m.Msg;
+            var message = (Control.WindowsMessage.WM)m.Msg;
 
             if (this.ReadOnly)
             {
                 // Only these four messages are dropped; all others, including painting, pass
                 // through.
-                if (hexVal != Control.WindowsMessage.WM.LBUTTONDOWN
-                    && hexVal != Control.WindowsMessage.WM.LBUTTONDBLCLK
-                    && hexVal != Control.WindowsMessage.WM.KEYUP
-                    && hexVal != Control.WindowsMessage.WM.KEYFIRST)
+                if (message != Control.WindowsMessage.WM.LBUTTONDOWN
+                    && message != Control.WindowsMessage.WM.LBUTTONDBLCLK
+                    && message != Control.WindowsMessage.WM.KEYUP
+                    && message != Control.WindowsMessage.WM.KEYFIRST)
                 {
                     base.DefWndProc(ref m);
                 }

@@ -14,7 +14,7 @@ namespace FastReport.Reporting.UI.BaseControls
     /// </summary>
     public class DropDownControl : UserControl, INotifyPropertyChanged
     {
-        private const int ArrowWidth = 18;
+        protected const int ArrowWidth = 18;
 
         /// <summary>
         /// The face of the control, left of the arrow, where subclasses show the selection.

@@ -196,9 +196,9 @@ namespace FastReport.Reporting.UI.BaseControls
             base.OnMouseDown(eventArgs);
 
             var rect = RectangleToScreen(ClientRectangle);
-            // The rightmost 18 pixels are left out of the click area, e.g. a 120 px wide control
-            // opens only for clicks in its first 102 px.
-            rect.Width -= 18;
+            // The arrow is left out of the click area, e.g. a 120 px wide control opens only for
+            // clicks in its first 102 px.
+            rect.Width -= ArrowWidth;
             if (rect.Contains(point))
             {
                 doOpenDropDown(Control.MousePosition, false);
@@ -243,7 +243,7 @@ namespace FastReport.Reporting.UI.BaseControls
             var mousePos = Control.MousePosition;
 
             var targetRectangle = RectangleToScreen(ClientRectangle);
-            targetRectangle.Width -= 18;
+            targetRectangle.Width -= ArrowWidth;
             if (_isToolTipShown)
             {
                 Trace.WriteLine("doMouseHover: tooltip visible");

@@ -139,7 +139,7 @@ namespace FastReport.Reporting.UI.BaseControls
 		{
 			// Jahre von 2005 bis zum Jahr der letzten Woche (KalenderWoche.MaxValue)
 			List<int> years = new List<int>();
-			for (int t = 2005; t <= KalenderWoche.MaxValue.Year; t++) years.Add(t);
+			for (int t = KalenderWoche.MinValue.Year; t <= KalenderWoche.MaxValue.Year; t++) years.Add(t);
 
 			InitializeComponent();
 

@@ -94,12 +94,12 @@ namespace FastReport.Reporting.UI.BaseControls
             // An unranked box is led by the highest-ranked box, if there is one.
             if (leadedComboBox.LeadingPlace == 0)
             {
-                LeadingComboBox fistLeadingControl = _controlsList.FirstOrDefault(c => c.LeadingPlace == GetHighestLeadingPlace());
-                if (fistLeadingControl != null)
+                LeadingComboBox firstLeadingControl = _controlsList.FirstOrDefault(c => c.LeadingPlace == GetHighestLeadingPlace());
+                if (firstLeadingControl != null)
                 {
-                    if (fistLeadingControl.LeadingPlace != leadedComboBox.LeadingPlace)
+                    if (firstLeadingControl.LeadingPlace != leadedComboBox.LeadingPlace)
                     {
-                        leadingComboBox = fistLeadingControl;
+                        leadingComboBox = firstLeadingControl;
                     }
                 }
             }
@@ -173,11 +173,10 @@ namespace FastReport.Reporting.UI.BaseControls
 
         private int GetHighestLeadingPlace()
         {
-            int leadingHighest = 0;
             // The appended 0 keeps Max from throwing when no box is ranked.
             return _controlsList.Where(c => c.LeadingPlace > 0)
                                 .Select(leadingBox => leadingBox.LeadingPlace)
-                                .Concat(new int[] { leadingHighest })
+                                .Concat(new int[] { 0 })
                                 .Max();
         }
 

@@ -135,13 +135,13 @@ namespace FastReport.Reporting.UI.BaseControls {
 		/// removes the filter.
 		/// </summary>
 		private void pictureBox1_Click(object sender, EventArgs e) {
-			var closeImage = ImageProvider.GetImage(ImageProviderKey.InstantFilter);
-			if (pictureBox1.Image == closeImage) {
+			var filterImage = ImageProvider.GetImage(ImageProviderKey.InstantFilter);
+			if (pictureBox1.Image == filterImage) {
 				_filterTimer_Tick(sender, EventArgs.Empty);
 			}
 			else {
 				textBoxInstantFilter.Text = string.Empty;
-				pictureBox1.Image           = closeImage;
+				pictureBox1.Image           = filterImage;
 				_filterTimer_Tick(sender, EventArgs.Empty);
 			}
 		}

@@ -37,7 +37,7 @@ namespace FastReport.Reporting.UI.BaseControls
             {
                 // Only when both flags are set: the star icon when enabled, the plain save icon
                 // when disabled.
-                Image = (System.Drawing.Image)(Enabled ? ImageProvider.GetImage(ImageProviderKey.imagefilesaveStar) : ImageProvider.GetImage(ImageProviderKey.imagefilesave));
+                Image = Enabled ? ImageProvider.GetImage(ImageProviderKey.imagefilesaveStar) : ImageProvider.GetImage(ImageProviderKey.imagefilesave);
             }            
             Invalidate();
         }
@@ -48,7 +48,7 @@ namespace FastReport.Reporting.UI.BaseControls
             // only once the button is shown or hidden.
             if (this.ShowDefaultSaveIcon)
             {
-                Image = (System.Drawing.Image)(ImageProvider.GetImage(ImageProviderKey.imagefilesave));
+                Image = ImageProvider.GetImage(ImageProviderKey.imagefilesave);
                 ImageAlign = ContentAlignment.TopLeft;
                 TextImageRelation = TextImageRelation.ImageBeforeText;
             }

@@ -448,8 +448,8 @@ namespace FastReport.Reporting.UI.BaseControls
                 
                 //use offset x,y or a 'tight' fit i.e. +5 over the base control
                 if (tag.Attributes["OffSet"] != null) {
-                    List<string> tmp = tag.Attributes["OffSet"].Value.Split(',').ToList();
-                    AnchorPoint = new Point(int.Parse(tmp[0]), int.Parse(tmp[1]));
+                    List<string> offset = tag.Attributes["OffSet"].Value.Split(',').ToList();
+                    AnchorPoint = new Point(int.Parse(offset[0]), int.Parse(offset[1]));
                 }
                 else {
                     AnchorPoint = new Point(2, 2);

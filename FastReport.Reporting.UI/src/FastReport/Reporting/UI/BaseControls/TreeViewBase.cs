@@ -265,7 +265,7 @@ namespace FastReport.Reporting.UI.BaseControls
             if (_treeView.SelectedNode == null)
                 return;
 
-            var tmpArgs = new ComboBoxTreeSelectEventArgs(_treeView.SelectedNode);
+            var args = new ComboBoxTreeSelectEventArgs(_treeView.SelectedNode);
             if (AbsoluteChildrenSelectableOnly)
             {
                 if (_treeView.SelectedNode.Nodes.Count == 0)
@@ -273,13 +273,13 @@ namespace FastReport.Reporting.UI.BaseControls
                     // FullPath joins with the TreeView's "\\" separator, so "Root\\Leaf" becomes
                     // "Root.Leaf" with the default separator.
                     _text = _treeView.SelectedNode.FullPath.Replace("\\", _branchSeparator);
-                    SelectedNodeChanged?.Invoke(this, tmpArgs);
+                    SelectedNodeChanged?.Invoke(this, args);
                 }
             }
             else
             {
                 _text = _treeView.SelectedNode.FullPath.Replace("\\", _branchSeparator);
-                SelectedNodeChanged?.Invoke(this, tmpArgs);
+                SelectedNodeChanged?.Invoke(this, args);
             }
         }
 

@@ -239,7 +239,6 @@ namespace FastReport.Reporting.UI.BaseControls
       // Leaving a control raises onTooltip with empty text.
       if (onTooltip != null && myToolTipControls.Keys.Contains(sender as Control))
       {
-        String text = myToolTipControls[sender as Control];
         onTooltip(this, new TooltipEventArgs(sender as Control, ""));
       }
     }

@@ -446,7 +446,7 @@ namespace FastReport.Reporting.UI.BaseControls.Selection
                     // Year buttons react on MouseDown and week buttons on MouseClick. Both end in
                     // button_MouseClick.
                     selectionButton.MouseDown  += button_MouseClick;
-                    selectionButton.KeyDown += toolStripContainer1_KeyDown;
+                    selectionButton.KeyDown += button_KeyDown;
 
                     tableLayoutPanelMaster.Controls.Add(selectionButton, col, row);
 
@@ -480,7 +480,7 @@ namespace FastReport.Reporting.UI.BaseControls.Selection
 
             tableLayoutPanelMaster.Padding = new Padding(0, 0, verticalScrollBarWidth, 0);
             tableLayoutPanelMaster.ResumeLayout();
-            tableLayoutPanelMaster.KeyDown += toolStripContainer1_KeyDown;
+            tableLayoutPanelMaster.KeyDown += button_KeyDown;
         }
 
         private void button_Enter(object sender, EventArgs e)
@@ -576,7 +576,7 @@ namespace FastReport.Reporting.UI.BaseControls.Selection
                     selectionButton.MouseEnter += button_MouseHover;
                     selectionButton.MouseLeave += button_MouseLeave;
                     selectionButton.MouseClick += button_MouseClick;
-                    selectionButton.KeyDown += toolStripContainer1_KeyDown;
+                    selectionButton.KeyDown += button_KeyDown;
 
                     tableLayoutPanelDetails.Controls.Add(selectionButton, col, row);
                     if (start < lastWeekOfYear)
@@ -605,7 +605,7 @@ namespace FastReport.Reporting.UI.BaseControls.Selection
             tableLayoutPanelDetails.Enabled = tableLayoutPanelMaster.Enabled;
         }
 
-        private void selectYearNumberButtonControl(Control toSelect, bool doUpdateSelectino)
+        private void selectYearNumberButtonControl(Control toSelect, bool doUpdateSelection)
         {
             if (toSelect == null)
                 return;
@@ -821,7 +821,7 @@ namespace FastReport.Reporting.UI.BaseControls.Selection
             }
         }
 
-        private void toolStripContainer1_KeyDown(object sender, KeyEventArgs e)
+        private void button_KeyDown(object sender, KeyEventArgs e)
         {
             processKeyDown(e);
         }

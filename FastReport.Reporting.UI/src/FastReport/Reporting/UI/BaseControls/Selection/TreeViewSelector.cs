@@ -15,7 +15,7 @@ namespace FastReport.Reporting.UI.BaseControls.Selection
     public TreeViewSelector() : base()
     {
       this.InitializeComponent();
-      this.SelectedNodeChanged += this.PlanSelectionTree_SelectedNodeChanged;
+      this.SelectedNodeChanged += this.TreeViewSelector_SelectedNodeChanged;
     }
 
     /// <summary>
@@ -83,7 +83,7 @@ namespace FastReport.Reporting.UI.BaseControls.Selection
       this.SelectionResultPanel.Controls.Add(layoutPanel);
     }
 
-    private void PlanSelectionTree_SelectedNodeChanged(object sender, ComboBoxTreeSelectEventArgs e)
+    private void TreeViewSelector_SelectedNodeChanged(object sender, ComboBoxTreeSelectEventArgs e)
     {
       this.FillSelectionPanel(e.Node);
     }

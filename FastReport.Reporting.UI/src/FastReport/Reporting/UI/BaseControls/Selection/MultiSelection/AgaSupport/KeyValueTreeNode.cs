@@ -98,8 +98,8 @@ namespace FastReport.Reporting.UI.BaseControls.Selection.MultiSelection.AgaSuppo
                 // Ancestors are judged on all children, hidden ones too. Children that are Checked
                 // and Unchecked form two groups, which makes the parent Indeterminate. Children
                 // that are all Checked form one group, which makes the parent Checked.
-                var tt = parentNode.Children.GroupBy(x => x.IsSelectedTransient).ToList();
-                var groupCount = tt.Count();
+                var stateGroups = parentNode.Children.GroupBy(x => x.IsSelectedTransient).ToList();
+                var groupCount = stateGroups.Count();
                 if (groupCount == 0)
                 {
                     break;
@@ -112,7 +112,7 @@ namespace FastReport.Reporting.UI.BaseControls.Selection.MultiSelection.AgaSuppo
                 }
                 else
                 {
-                    parentNode.setSelectionValue(tt[0].Last().IsSelectedTransient, false);
+                    parentNode.setSelectionValue(stateGroups[0].Last().IsSelectedTransient, false);
                 }
                 parentNode = parentNode.Parent as KeyValueTreeNode;
             }
@@ -133,10 +133,10 @@ namespace FastReport.Reporting.UI.BaseControls.Selection.MultiSelection.AgaSuppo
             }
             else
             {
-                var tt = Children.GroupBy(x => x.IsSelectedTransient).ToList();
+                var stateGroups = Children.GroupBy(x => x.IsSelectedTransient).ToList();
                 // This only ever sets Indeterminate; children that all agree leave this node's
                 // state unchanged.
-                if (tt.Count() > 1)
+                if (stateGroups.Count() > 1)
                 {
                     setSelectionValue(CheckState.Indeterminate, false);
                 }
@@ -285,8 +285,8 @@ namespace FastReport.Reporting.UI.BaseControls.Selection.MultiSelection.AgaSuppo
                     // after it, so their earlier states are the ones counted.
                     if (isSelectedValue == CheckState.Checked)
                     {
-                        var tt = node.Children.GroupBy(x => x.IsSelectedTransient).ToList();
-                        node.setSelectionValue(tt.Count > 1 ? CheckState.Indeterminate : CheckState.Checked, false);
+                        var stateGroups = node.Children.GroupBy(x => x.IsSelectedTransient).ToList();
+                        node.setSelectionValue(stateGroups.Count > 1 ? CheckState.Indeterminate : CheckState.Checked, false);
                     }
                 }
                 else
