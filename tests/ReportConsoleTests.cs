@@ -86,7 +86,7 @@ namespace Tests
         [Fact]
         public void RendersThePdfOfTheRowsThatTheParametersSelect()
         {
-            string pdf = "r1-" + Guid.NewGuid() + ".pdf";
+            string pdf = "report-" + Guid.NewGuid() + ".pdf";
             RunConsole("-r", IndexUrl, "-i", "output", "-o", pdf, "-line", "1", "-machine", "12");
 
             string text = PdfText(pdf);

@@ -42,7 +42,6 @@ namespace OEEBox.Discover
 		{
 			get
 			{
-				string path = Environment.CurrentDirectory;
 				// The list file sits in the working directory, not the executable's folder, so
 				// starting the tool from elsewhere loads a different list.
 				return new FileInfo(Path.Combine(Environment.CurrentDirectory, "discover.xml"));
@@ -81,8 +80,6 @@ namespace OEEBox.Discover
 		//---------------------------------------------------------------------
 		private void configSave(BindingList<OEEBox.Discover.Business.OEEBoxItem> discoverList)
 		{
-			BindingList<OEEBox.Discover.Business.OEEBoxItem> l = new BindingList<OEEBox.Discover.Business.OEEBoxItem>();
-
 			try
 			{
 				SerialisationBase<BindingList<OEEBox.Discover.Business.OEEBoxItem>>.ToFile(discoverList, configFile);
@@ -220,8 +217,8 @@ namespace OEEBox.Discover
 			// Any box not heard from for more than 30 seconds is marked inactive. The check runs
 			// only when some discovery arrives, so when every box falls silent the list keeps its
 			// last states.
-			List<OEEBox.Discover.Business.OEEBoxItem> aliveList = discoverList.Where<OEEBox.Discover.Business.OEEBoxItem>(x => (DateTime.Now - x.LastSeen).TotalSeconds > 30).ToList();
-			aliveList.ForEach(x => x.IsAlive = false);
+			List<OEEBox.Discover.Business.OEEBoxItem> silentList = discoverList.Where(x => (DateTime.Now - x.LastSeen).TotalSeconds > 30).ToList();
+			silentList.ForEach(x => x.IsAlive = false);
 		}
 		//---------------------------------------------------------------------
 		private void OnServiceStopRequest(object sender, EventArgs e)
