@@ -90,7 +90,7 @@ namespace OEEBox.Discover
 			// 
 			// menuItemReport
 			// 
-			this.menuItemReport.Image = global::OEEBox.Discover.Properties.Resources._007;
+			this.menuItemReport.Image = global::OEEBox.Discover.Properties.Resources.report;
 			this.menuItemReport.Name = "menuItemReport";
 			this.menuItemReport.Size = new System.Drawing.Size(242, 24);
 			this.menuItemReport.Text = "Berichte";

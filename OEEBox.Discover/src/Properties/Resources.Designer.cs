@@ -18,7 +18,7 @@ namespace OEEBox.Discover.Properties
 		}
 
 		internal static global::System.Drawing.Bitmap browser { get { return (global::System.Drawing.Bitmap)ResourceManager.GetObject("browser"); } }
-		internal static global::System.Drawing.Bitmap _007 { get { return (global::System.Drawing.Bitmap)ResourceManager.GetObject("_007"); } }
+		internal static global::System.Drawing.Bitmap report { get { return (global::System.Drawing.Bitmap)ResourceManager.GetObject("report"); } }
 		internal static global::System.Drawing.Bitmap copy { get { return (global::System.Drawing.Bitmap)ResourceManager.GetObject("copy"); } }
 		internal static global::System.Drawing.Bitmap property { get { return (global::System.Drawing.Bitmap)ResourceManager.GetObject("property"); } }
 		internal static global::System.Drawing.Bitmap add { get { return (global::System.Drawing.Bitmap)ResourceManager.GetObject("add"); } }

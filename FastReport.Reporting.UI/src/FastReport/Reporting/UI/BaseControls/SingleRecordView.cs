@@ -201,23 +201,23 @@ namespace FastReport.Reporting.UI.BaseControls
             // width 80, offset (2,2) gives (182,42).
             if (AnchorPointIsOffset)
             {
-                int tmpX = senderLocation.X + width + offset.X;
-                int tmpY = senderLocation.Y + offset.Y;
+                int x = senderLocation.X + width + offset.X;
+                int y = senderLocation.Y + offset.Y;
 
                 // When the panel would run past the parent's bottom edge, it is pulled up to sit
                 // 10 pixels plus the scrollbar size above that edge. If that still gives a
                 // negative Y, it is placed 5 pixels from the top. X is never clamped.
-                if (tmpY + Height - _ScrollBarSize > Parent.Height)
+                if (y + Height - _ScrollBarSize > Parent.Height)
                 {
-                    tmpY = Parent.Height - Height - _ScrollBarSize - 10;
+                    y = Parent.Height - Height - _ScrollBarSize - 10;
                 }
 
-                if (tmpY < 0)
+                if (y < 0)
                 {
-                    tmpY = 5;
+                    y = 5;
                 }
 
-                return new Point(tmpX, tmpY);
+                return new Point(x, y);
             }
 
             return retVal;
